@@ -162,7 +162,7 @@ namespace DataInterop.Import
 
             DataTable dtExcel = new DataTable();
 
-            OleDbConnection conn = new OleDbConnection();
+            OleDbConnection conn = null;
             if (_FileName != null)
             {
 
@@ -208,7 +208,7 @@ namespace DataInterop.Import
                 }
                 finally
                 {
-                    if (conn.State == ConnectionState.Open)
+                    if (conn != null && conn.State == ConnectionState.Open)
                     {
                         conn.Close();
                     }
@@ -261,7 +261,7 @@ namespace DataInterop.Import
                             NPOI.SS.UserModel.IRow row = sheet.GetRow(i);
                             for (int j = 0; j < cellCount; j++)
                             {
-                                Boolean booll = row.GetCell(j).CellType == NPOI.SS.UserModel.CellType.NUMERIC;
+                                Boolean booll = row.GetCell(j).CellType == NPOI.SS.UserModel.CellType.Numeric;
                                 if (booll)
                                 {
                                     items[j] = row.GetCell(j).NumericCellValue;

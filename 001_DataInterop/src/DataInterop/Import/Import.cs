@@ -25,10 +25,10 @@ namespace DataInterop.Import
                     dtInput = new DataTable();
                     break;
                 case "csv":
-                    dtInput = new DataTable();
+                    dtInput = CSV.ReadCsv(filename);
                     break;
                 case "txt":
-                    dtInput = new DataTable();
+                    dtInput = Tab.ReadTabTxt(filename);
                     break;
                 default:
                     dtInput = new DataTable();

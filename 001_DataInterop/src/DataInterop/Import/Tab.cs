@@ -44,7 +44,7 @@ namespace DataInterop.Import
                         bool isDouble = true;
                         for (int i = 1; i <= allarray.GetUpperBound(0) && i < 100; i++)
                         {
-                            if (!Utilities.IsNumeric(allarray[1][j]))
+                            if (!Utilities.IsNumeric(allarray[i][j]))
                             {
                                 isDouble = false;
                                 break;

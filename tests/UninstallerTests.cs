@@ -1,0 +1,47 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using WebAuthentication;
+using Xunit;
+
+namespace Tests
+{
+    public class UninstallerTests
+    {
+        [Fact]
+        public void UninstallerStartsUnins000AndRemovesTheFolders()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "uninstall" + Guid.NewGuid().ToString("N"));
+            string install = Path.Combine(root, "install");
+            string desktop = Path.Combine(root, "Desktop");
+            Directory.CreateDirectory(install);
+            Directory.CreateDirectory(Path.Combine(desktop, "BRAROVEL"));
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            File.Copy(Path.Combine(bin, "unins000.exe"), Path.Combine(install, "unins000.exe"));
+            var settings = new RegSettings("ZALROZA_BRAROVEL");
+            settings["Path"] = install;
+            try
+            {
+                var start = new ProcessStartInfo("mono", "\"" + Path.Combine(bin, "BRAROVELUninstaller.exe") + "\"")
+                {
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true
+                };
+                start.EnvironmentVariables["XDG_DESKTOP_DIR"] = desktop;
+                start.EnvironmentVariables["MONO_IOMAP"] = "all";
+                using (var process = Process.Start(start))
+                {
+                    process.StandardOutput.ReadToEnd();
+                    Assert.True(process.WaitForExit(60000));
+                }
+                Assert.False(Directory.Exists(install));
+                Assert.False(Directory.Exists(Path.Combine(desktop, "BRAROVEL")));
+            }
+            finally
+            {
+                settings.Delete();
+                Directory.Delete(root, true);
+            }
+        }
+    }
+}

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using WebAuthentication;
+using Microsoft.Win32;
 using Xunit;
 
 namespace Tests
@@ -18,8 +18,8 @@ namespace Tests
             Directory.CreateDirectory(Path.Combine(desktop, "BRAROVEL"));
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             File.Copy(Path.Combine(bin, "unins000.exe"), Path.Combine(install, "unins000.exe"));
-            var settings = new RegSettings("ZALROZA_BRAROVEL");
-            settings["Path"] = install;
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\ZALROZA_BRAROVEL"))
+                key.SetValue("Path", install);
             try
             {
                 var start = new ProcessStartInfo("mono", "\"" + Path.Combine(bin, "BRAROVELUninstaller.exe") + "\"")
@@ -39,7 +39,7 @@ namespace Tests
             }
             finally
             {
-                settings.Delete();
+                Registry.CurrentUser.DeleteSubKeyTree(@"Software\ZALROZA_BRAROVEL");
                 Directory.Delete(root, true);
             }
         }

@@ -19,7 +19,7 @@ namespace PelreNo {
                 DrawEigenGraph(zedGraphControl5, ds.Tables["Eigenvalues"], "Factor Loadings", "Eigenvalue");
                 var table = (DataView)dataGrid8.DataSource;
                 DataRow dr = table.ToTable().Rows[rIndex];
-                string name = Convert.ToString(dr.ItemArray[0]);
+                string name = Convert.ToString(dr["Name"]);
                 double loading = Convert.ToDouble(dr["Loading"]);
                 GraphPane pane = zedGraphControl5.GraphPane;
                 bool isOK = Convert.ToBoolean(dr["OK"]);

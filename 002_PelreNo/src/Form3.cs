@@ -24,12 +24,12 @@ namespace PelreNo
                 button16.BackColor = ColorTranslator.FromHtml("#003EBA");
                 button16.ForeColor = ColorTranslator.FromHtml("#FFFFFF");
 
-                foreach (TabPage item in tabControl1.TabPages)
+                foreach (TabPage item in tabControl1.TabPages.Cast<TabPage>().ToList())
                 { HideTabPage(item); }
 
                 foreach (string page in pages)
                 {
-                    foreach (System.Windows.Forms.TabPage item in _referenceTabControl.TabPages)
+                    foreach (System.Windows.Forms.TabPage item in _referenceTabControl.TabPages.Cast<TabPage>().ToList())
                     {
                         if (page == item.Text)
                         {
@@ -223,7 +223,7 @@ namespace PelreNo
                 if (ProcessDescr == Resources.Labels.radioButton3Text || ProcessDescr == Resources.Labels.radioButton4Text)
                 {
                     var merged = new DataTable("MergedItems") { TableName = "MergedItems" };
-                    merged.Columns.Add("L", typeof(bool)); merged.Columns.Add("Use", typeof(bool)); merged.Columns.Add("Inc", typeof(bool));
+                    merged.Columns.Add("L", typeof(int)); merged.Columns.Add("Use", typeof(bool)); merged.Columns.Add("Inc", typeof(bool));
                     merged.Columns.Add("Name", typeof(string));
                     merged.Columns.Add("a", typeof(double)); merged.Columns.Add("b", typeof(double)); merged.Columns.Add("c", typeof(double));
                     merged.Columns.Add("Level", typeof(int)); merged.Columns.Add("Content", typeof(string));
@@ -233,6 +233,7 @@ namespace PelreNo
                     merged.Columns.Add("Key_2", typeof(string));
                     merged.AcceptChanges();
                     AddReviewGrid(merged, 8);
+                    ds.Tables.Add(merged.Copy()); ds.AcceptChanges();
                 }
         
                 if (ProcessDescr != Resources.Labels.radioButton5Text && ProcessDescr != Resources.Labels.radioButton6Text)
@@ -384,7 +385,7 @@ namespace PelreNo
                     {
 
 
-                        var filterrows = datatbl.AsDataView();
+                        var filterrows = new DataView(datatbl);
                         filterrows.RowFilter = "Convert(Key,'System.String')<>'' AND Key NOT LIKE '%;%' ";
                         dGrid.DataSource = filterrows;
                         if (dGrid.Name == dataGrid12.Name || dGrid.Name == dataGrid15.Name)
@@ -406,7 +407,7 @@ namespace PelreNo
                         dGrid.Columns.Add("Level", "Level");
                         dGrid.Columns.Add("Content", "Content Area");
                         
-                        var filterrows = datatbl.AsDataView();
+                        var filterrows = new DataView(datatbl);
                         filterrows.RowFilter = "Convert(Key,'System.String')<>'' AND Key NOT LIKE '%@%' ";
 
                         if (filterrows.ToTable().Rows.Count == 0)
@@ -751,7 +752,7 @@ namespace PelreNo
             try
             {
                 DataRow row = ((DataView)dataGrid6.DataSource).ToTable().Rows[rowIndex];
-                string key = Convert.ToString(row.ItemArray[0]);
+                string key = Convert.ToString(row["Name"]);
                 var a = Convert.ToDouble(row["a"]);
                 var b = Convert.ToDouble(row["b"]);
                 bool use = Convert.ToBoolean(row["Use"]);
@@ -789,7 +790,7 @@ namespace PelreNo
             int rowIndex = e.RowIndex;
             DataRow row = ((DataView)dataGrid14.DataSource).ToTable().Rows[rowIndex];
 
-            string key = Convert.ToString(row.ItemArray[1]);
+            string key = Convert.ToString(row["Name"]);
             bool use = Convert.ToBoolean(row["Use"]);
 
             if (use)

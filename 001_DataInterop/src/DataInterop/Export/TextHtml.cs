@@ -115,6 +115,10 @@ namespace DataInterop.Export
                             case "Double":
                                 oSW.Write(oRDR.GetDouble(i));
                                 break;
+
+                            default:
+                                oSW.Write(oRDR.GetValue(i));
+                                break;
                         }
                     }
                     if (i < dt.Columns.Count - 1)

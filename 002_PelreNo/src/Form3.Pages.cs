@@ -39,7 +39,7 @@ namespace PelreNo
             InitializeComponent();
             ProcessDescr = processDescr;
             Pages = pages.ToList();
-            Instr = Pages.Select(InstructionOf).ToList();
+            Instr = Pages.Select(p => InstructionOf(p).Replace("\r", Environment.NewLine)).ToList();
             MaxPages = Pages.Count;
 
             tabWelcome.Text = Labels.b1WelcomeText;
@@ -353,7 +353,15 @@ namespace PelreNo
             comboBoxWeight.SelectedItem = comboBoxWeight.Items.Contains(weight) ? weight : "";
             comboBoxId.SelectedItem = comboBoxId.Items.Contains(id) ? id : "";
             if (Table(Labels.Items1) != null)
+            {
                 AddReviewGrid(Table(Labels.Items1), 1);
+                // Mono binds the key grid's columns only when its data source is set again.
+                object source = dataGrid4.DataSource;
+                dataGrid4.DataSource = null;
+                dataGrid4.DataSource = source;
+                foreach (DataGridViewColumn column in dataGrid4.Columns)
+                    column.Width = Math.Max(column.Width, 80);
+            }
             if (Table("Values") != null)
                 dataGrid3.DataSource = Table("Values");
         }
@@ -420,7 +428,7 @@ namespace PelreNo
                 MessageBox.Show(Labels.Load_a_response_data_file_first_);
                 return;
             }
-            Validate();
+            dataGrid4.EndEdit();
             RefreshItemList(true);
             if (testitems.Count == 0)
             {
@@ -665,7 +673,7 @@ namespace PelreNo
             try
             {
                 if (Table("MergedItems") == null) return;
-                Validate();
+                dataGrid14.EndEdit();
                 _linking = Linking.Compute(Table("MergedItems"));
                 labelEquating.Text = Labels.testEquatingResults + ":  " + Labels.lblScaleText + " " + _linking.Slope.ToString("0.###")
                                      + "   " + Labels.lblLocationText + " " + _linking.Intercept.ToString("0.###");
@@ -719,7 +727,7 @@ namespace PelreNo
 
         private void BtnSelectClick(object sender, EventArgs e)
         {
-            Validate();
+            dataGrid15.EndEdit();
             double theta = sender == btnLow ? ItemSelection.LowScore : sender == btnHigh ? ItemSelection.HighScore
                 : sender == btnMedium ? ItemSelection.MediumScore : double.NaN;
             bool tooMany;

@@ -507,7 +507,7 @@ namespace PelreNo
                             ReadOnly = true
                         };
                         dGrid.Columns.Add(column);
-                        column.Width = column.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, true);
+                        column.Width = Math.Max(24, column.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, true));
 
 
                     }
@@ -710,9 +710,9 @@ namespace PelreNo
                 || view.Columns[e.ColumnIndex].Name.Equals("F")
                 || view.Columns[e.ColumnIndex].Name.Equals("L"))
             {
-                string cellVAlue = e.Value.ToString();
+                string cellVAlue = Convert.ToString(e.Value);
 
-                if (cellVAlue == "") return;
+                if (cellVAlue == "") { e.Value = null; return; }
 
                 DataGridViewCell cell = view[e.ColumnIndex, e.RowIndex];
                 cell.ToolTipText = cellVAlue;

@@ -708,7 +708,7 @@ namespace PelreNo
         {
             if (_linking == null) return;
             _linking.Update(Table(Labels.Items1), Table("Scored"));
-            MessageBox.Show(Labels.calculationCompleted);
+            labelEquating.Text += "   " + Labels.calculationCompleted;
         }
 
         #endregion

@@ -246,7 +246,8 @@ namespace PelreNo
             this.splitKey.Name = "splitKey";
             this.splitKey.Panel1.Controls.Add(this.dataGrid4);
             this.splitKey.Panel2.Controls.Add(this.dataGrid3);
-            this.splitKey.SplitterDistance = 600;
+            this.splitKey.Size = new System.Drawing.Size(1000, 500);
+            this.splitKey.SplitterDistance = 700;
             this.tabKey.Controls.Add(this.splitKey);
             this.tabKey.Controls.Add(this.flowKey);
             this.tabKey.Name = "tabKey";
@@ -277,7 +278,8 @@ namespace PelreNo
             this.splitItems.Panel2.Controls.Add(this.zedGraphControl6);
             this.splitItems.Panel2.Controls.Add(this.dataGrid7);
             this.splitItems.Panel2.Controls.Add(this.richTextBox2);
-            this.splitItems.SplitterDistance = 520;
+            this.splitItems.Size = new System.Drawing.Size(1000, 500);
+            this.splitItems.SplitterDistance = 560;
             this.tabItems.Controls.Add(this.splitItems);
             this.tabItems.Controls.Add(this.flowItems);
             this.tabItems.Name = "tabItems";
@@ -297,7 +299,8 @@ namespace PelreNo
             this.splitFactor.Panel1.Controls.Add(this.dataGrid8);
             this.splitFactor.Panel2.Controls.Add(this.zedGraphControl5);
             this.splitFactor.Panel2.Controls.Add(this.richTextBox1);
-            this.splitFactor.SplitterDistance = 400;
+            this.splitFactor.Size = new System.Drawing.Size(1000, 500);
+            this.splitFactor.SplitterDistance = 560;
             this.tabFactor.Controls.Add(this.splitFactor);
             this.tabFactor.Name = "tabFactor";
             //
@@ -341,7 +344,8 @@ namespace PelreNo
             this.splitBias.Panel1.Controls.Add(this.dataGrid10);
             this.splitBias.Panel1.Controls.Add(this.dataGrid9);
             this.splitBias.Panel2.Controls.Add(this.zedGraphControl2);
-            this.splitBias.SplitterDistance = 400;
+            this.splitBias.Size = new System.Drawing.Size(1000, 500);
+            this.splitBias.SplitterDistance = 560;
             this.tabBias.Controls.Add(this.splitBias);
             this.tabBias.Controls.Add(this.flowBias);
             this.tabBias.Name = "tabBias";
@@ -364,7 +368,8 @@ namespace PelreNo
             this.splitLevels.Name = "splitLevels";
             this.splitLevels.Panel1.Controls.Add(this.dataGrid13);
             this.splitLevels.Panel2.Controls.Add(this.zedGraphControl3);
-            this.splitLevels.SplitterDistance = 400;
+            this.splitLevels.Size = new System.Drawing.Size(1000, 500);
+            this.splitLevels.SplitterDistance = 560;
             this.tabLevels.Controls.Add(this.splitLevels);
             this.tabLevels.Controls.Add(this.flowLevels);
             this.tabLevels.Name = "tabLevels";
@@ -415,6 +420,7 @@ namespace PelreNo
             this.dataGrid16.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dataGrid16.Name = "dataGrid16";
             this.dataGrid16.ReadOnly = true;
+            this.dataGrid16.AllowUserToAddRows = false;
             this.tabItemBank.Controls.Add(this.dataGrid16);
             this.tabItemBank.Controls.Add(this.flowItemBank);
             this.tabItemBank.Name = "tabItemBank";
@@ -443,7 +449,8 @@ namespace PelreNo
             this.splitEquate.Name = "splitEquate";
             this.splitEquate.Panel1.Controls.Add(this.dataGrid14);
             this.splitEquate.Panel2.Controls.Add(this.zedGraphControl4);
-            this.splitEquate.SplitterDistance = 400;
+            this.splitEquate.Size = new System.Drawing.Size(1000, 500);
+            this.splitEquate.SplitterDistance = 560;
             this.tabEquate.Controls.Add(this.splitEquate);
             this.tabEquate.Controls.Add(this.flowEquate);
             this.tabEquate.Name = "tabEquate";
@@ -490,7 +497,8 @@ namespace PelreNo
             this.splitSelect.Panel1.Controls.Add(this.dataGrid15);
             this.splitSelect.Panel2.Controls.Add(this.dataGrid12);
             this.splitSelect.Panel2.Controls.Add(this.dataGrid17);
-            this.splitSelect.SplitterDistance = 450;
+            this.splitSelect.Size = new System.Drawing.Size(1000, 500);
+            this.splitSelect.SplitterDistance = 500;
             this.tabSelect.Controls.Add(this.splitSelect);
             this.tabSelect.Controls.Add(this.flowSelect);
             this.tabSelect.Name = "tabSelect";

@@ -20,7 +20,7 @@ namespace Tests
         [Fact]
         public void AnalyzeFillsTheItemsFactorAndScalePages()
         {
-            using (Form3 form = WizardTests.Analyzed(Labels.radioButton2Text, _wizard.WriteResponses(400)))
+            using (Form3 form = Wizard.Analyzed(Labels.radioButton2Text, _wizard.WriteResponses(400)))
             {
                 DataRow[] items = form.ds.Tables[Labels.Items1].Select("Key='A'", "Name");
                 Assert.Equal(10, items.Length);
@@ -33,22 +33,22 @@ namespace Tests
                 Assert.InRange(Convert.ToDouble(stats.Select("Statistic='Reliability'")[0]["Value"]), 0.5, 1);
                 Assert.Equal(30, form.ds.Tables["Test"].Rows.Count);
 
-                WizardTests.ShowPage(form, Labels.b4ItemAn);
-                var grid = WizardTests.Member<DataGridView>(form, "dataGrid6");
+                Wizard.ShowPage(form, Labels.b4ItemAn);
+                var grid = Wizard.Member<DataGridView>(form, "dataGrid6");
                 Assert.Equal(10, grid.Rows.Count);
-                WizardTests.Call(form, "DataGrid6RowEnter", grid, new DataGridViewCellEventArgs(0, 2));
+                Wizard.Call(form, "DataGrid6RowEnter", grid, new DataGridViewCellEventArgs(0, 2));
                 DataTable analysis = form.ds.Tables["Item Analysis"];
                 Assert.Equal(new[] { "A", "B", "C" }, analysis.Rows.Cast<DataRow>().Select(r => r.Field<string>("Response")));
                 Assert.True(analysis.Rows[0].Field<double>("High") > analysis.Rows[0].Field<double>("Low"));
-                Assert.NotEqual("", WizardTests.Member<RichTextBox>(form, "richTextBox2").Text);
-                Assert.Contains("Q03", WizardTests.Member<ZedGraph.ZedGraphControl>(form, "zedGraphControl6").GraphPane.Title.Text);
+                Assert.NotEqual("", Wizard.Member<RichTextBox>(form, "richTextBox2").Text);
+                Assert.Contains("Q03", Wizard.Member<ZedGraph.ZedGraphControl>(form, "zedGraphControl6").GraphPane.Title.Text);
             }
         }
 
         [Fact]
         public void FactorAnalysisOfOneDimensionalItemsFindsOneStrongFactor()
         {
-            using (Form3 form = WizardTests.Analyzed(Labels.radioButton2Text, _wizard.WriteResponses(400)))
+            using (Form3 form = Wizard.Analyzed(Labels.radioButton2Text, _wizard.WriteResponses(400)))
             {
                 DataTable eigenvalues = form.ds.Tables["Eigenvalues"];
                 Assert.Equal(10, eigenvalues.Rows.Count);
@@ -56,9 +56,9 @@ namespace Tests
                 DataTable pattern = form.ds.Tables["PatternMatrix"];
                 Assert.Equal(11, pattern.Columns.Count);
                 Assert.True(form.ds.Tables[Labels.Items1].Select("Key='A'").All(r => r.Field<double>("Loading") > 0.3 && r.Field<int>("F") == 0));
-                WizardTests.ShowPage(form, Labels.b5Validity);
-                WizardTests.Call(form, "DataGrid8RowEnter", form, new DataGridViewCellEventArgs(0, 0));
-                Assert.Equal(Labels.factGood, WizardTests.Member<RichTextBox>(form, "richTextBox1").Text);
+                Wizard.ShowPage(form, Labels.b5Validity);
+                Wizard.Call(form, "DataGrid8RowEnter", form, new DataGridViewCellEventArgs(0, 0));
+                Assert.Equal(Labels.factGood, Wizard.Member<RichTextBox>(form, "richTextBox1").Text);
             }
         }
 
@@ -101,22 +101,22 @@ namespace Tests
         [Fact]
         public void DifMarksTheItemThatFavoursOneGroup()
         {
-            using (Form3 form = WizardTests.Analyzed(Labels.radioButton2Text, _wizard.WriteResponses(2000, 1.0)))
+            using (Form3 form = Wizard.Analyzed(Labels.radioButton2Text, _wizard.WriteResponses(2000, 1.0)))
             {
-                WizardTests.ShowPage(form, Labels.b6DIFText);
-                var variable = WizardTests.Member<ComboBox>(form, "comboBox7");
+                Wizard.ShowPage(form, Labels.b6DIFText);
+                var variable = Wizard.Member<ComboBox>(form, "comboBox7");
                 variable.SelectedItem = "Group";
-                WizardTests.Call(form, "ComboBox7SelectionChangeCommitted", variable, EventArgs.Empty);
+                Wizard.Call(form, "ComboBox7SelectionChangeCommitted", variable, EventArgs.Empty);
                 Assert.Equal(new[] { 0, 1 }, form.ds.Tables["DifValues"].Rows.Cast<DataRow>().Select(r => r.Field<int>("PossibleValues")));
-                WizardTests.Member<TextBox>(form, "textBox7").Text = "1";
-                WizardTests.Member<TextBox>(form, "textBox8").Text = "0";
-                WizardTests.Call(form, "BtnCalculateClick", form, EventArgs.Empty);
+                Wizard.Member<TextBox>(form, "textBox7").Text = "1";
+                Wizard.Member<TextBox>(form, "textBox8").Text = "0";
+                Wizard.Call(form, "BtnCalculateClick", form, EventArgs.Empty);
                 DataRow[] items = form.ds.Tables[Labels.Items1].Select("Key='A'", "Name");
                 Assert.True(items[0].Field<double>("S-DIF") < -10);
                 Assert.Equal(2, items[0].Field<int>("D"));
                 Assert.True(items.Skip(1).All(r => r.Field<int>("D") == 0), string.Join(" ", items.Select(r => r["S-DIF"])));
-                WizardTests.Call(form, "DifAnalysisPlot", "0", "1", "Group", "Q01");
-                var curves = WizardTests.Member<ZedGraph.ZedGraphControl>(form, "zedGraphControl2").GraphPane.CurveList;
+                Wizard.Call(form, "DifAnalysisPlot", "0", "1", "Group", "Q01");
+                var curves = Wizard.Member<ZedGraph.ZedGraphControl>(form, "zedGraphControl2").GraphPane.CurveList;
                 Assert.True(Enumerable.Range(0, curves[0].Points.Count).Average(i => curves[0].Points[i].Y - curves[1].Points[i].Y) > 10);
             }
         }
@@ -158,28 +158,28 @@ namespace Tests
         [Fact]
         public void EquatingRecoversAShiftOfTheReferenceBank()
         {
-            using (Form3 form = WizardTests.Analyzed(Labels.radioButton3Text, _wizard.WriteResponses(400)))
+            using (Form3 form = Wizard.Analyzed(Labels.radioButton3Text, _wizard.WriteResponses(400)))
             {
                 DataTable reference = form.ds.Tables[Labels.Items1].Clone();
                 foreach (DataRow row in form.ds.Tables[Labels.Items1].Select("Key='A'"))
                     reference.Rows.Add(row.ItemArray)["b"] = row.Field<double>("b") + 0.5;
                 string file = Path.Combine(Path.GetTempPath(), "reference" + Guid.NewGuid().ToString("N") + ".csv");
                 PelreNo.Misc.DataFiles.Save(reference, file);
-                WizardTests.ShowPage(form, Labels.b14ItemsText);
+                Wizard.ShowPage(form, Labels.b14ItemsText);
                 form.LoadItemFile(file, "");
                 File.Delete(file);
-                WizardTests.ShowPage(form, Labels.b8EquatingText);
+                Wizard.ShowPage(form, Labels.b8EquatingText);
                 DataTable merged = form.ds.Tables["MergedItems"];
                 Assert.Equal(10, merged.Rows.Count);
-                WizardTests.Call(form, "BtnEquateClick", form, EventArgs.Empty);
-                var linking = WizardTests.Member<Linking>(form, "_linking");
+                Wizard.Call(form, "BtnEquateClick", form, EventArgs.Empty);
+                var linking = Wizard.Member<Linking>(form, "_linking");
                 Assert.Equal(0.5, linking.Intercept, 2);
                 Assert.Equal(1.0, linking.Slope, 2);
                 Assert.True(merged.Rows.Cast<DataRow>().All(r => r.Field<int>("L") == 0));
-                WizardTests.Call(form, "PlotLinkedItem", "Q02");
-                Assert.Equal(3, WizardTests.Member<ZedGraph.ZedGraphControl>(form, "zedGraphControl4").GraphPane.CurveList.Count);
+                Wizard.Call(form, "PlotLinkedItem", "Q02");
+                Assert.Equal(3, Wizard.Member<ZedGraph.ZedGraphControl>(form, "zedGraphControl4").GraphPane.CurveList.Count);
 
-                WizardTests.Call(form, "BtnUpdateClick", form, EventArgs.Empty);
+                Wizard.Call(form, "BtnUpdateClick", form, EventArgs.Empty);
                 DataRow item = form.ds.Tables[Labels.Items1].Select("Name='Q02'")[0];
                 Assert.Equal(item.Field<double>("b") + 0.5, item.Field<double>("b_Link"), 2);
                 DataRow examinee = form.ds.Tables["Scored"].Rows[0];
@@ -251,20 +251,20 @@ namespace Tests
             string bankFile = Path.Combine(Path.GetTempPath(), "bank" + Guid.NewGuid().ToString("N") + ".csv");
             DataTable bank = TwoLevelItems();
             PelreNo.Misc.DataFiles.Save(bank, bankFile);
-            using (Form3 form = WizardTests.Open(Labels.radioButton6Text))
+            using (Form3 form = Wizard.Open(Labels.radioButton6Text))
             {
-                WizardTests.ShowPage(form, Labels.b15ItemsText);
+                Wizard.ShowPage(form, Labels.b15ItemsText);
                 form.LoadItemFile(bankFile, "");
                 File.Delete(bankFile);
                 form.LoadResponses(_wizard.WriteResponses(300), "");
                 Assert.Equal("A", form.ds.Tables[Labels.Items1].Select("Name='Q03'")[0]["Key"]);
-                WizardTests.ShowPage(form, Labels.b3ItemKeysText);
-                WizardTests.Call(form, "BtnAnalyzeClick", form, EventArgs.Empty);
+                Wizard.ShowPage(form, Labels.b3ItemKeysText);
+                Wizard.Call(form, "BtnAnalyzeClick", form, EventArgs.Empty);
                 DataRow[] items = form.ds.Tables[Labels.Items1].Select("Key='A'", "Name");
                 Assert.Equal(TestData.B, items.Select(r => r.Field<double>("b")));
                 Assert.True(items.All(r => r.Field<double>("a") == 1.0 && !r.IsNull("PVal")));
                 Assert.Equal(300, form.ds.Tables["Scored"].Rows.Count);
-                WizardTests.ShowPage(form, Labels.b7Interpret);
+                Wizard.ShowPage(form, Labels.b7Interpret);
                 Assert.Equal(2, form.ds.Tables["Levels"].Rows.Count);
             }
         }

@@ -13,15 +13,9 @@ using MainMenu = PelreNo.MainMenu;
 
 namespace Tests
 {
-    /// <summary>The wizard (Form3) as the program runs it, shown under Xvfb.</summary>
-    public class WizardTests : IDisposable
+    /// <summary>Drives the wizard (Form3) as the program runs it, shown under Xvfb.</summary>
+    public static class Wizard
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "wizard" + Guid.NewGuid().ToString("N"));
-
-        public WizardTests() { Directory.CreateDirectory(_folder); }
-
-        public void Dispose() { Directory.Delete(_folder, true); }
-
         public static string[] Processes()
         {
             return new[] { Labels.radioButton1Text, Labels.radioButton2Text, Labels.radioButton3Text,
@@ -44,13 +38,6 @@ namespace Tests
         public static void Call(object form, string name, params object[] arguments)
         {
             form.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, arguments);
-        }
-
-        public string WriteResponses(int examinees = 300, double groupShift = 0)
-        {
-            string file = Path.Combine(_folder, "responses.csv");
-            DataInterop.Export.TextHtml.CreateDelimitedTextFile(TestData.Responses(examinees, 1, groupShift), file, ",");
-            return file;
         }
 
         /// <summary>Keys every item "A" on the Key page and updates the value list, as the user does.</summary>
@@ -77,24 +64,41 @@ namespace Tests
             Call(form, "BtnAnalyzeClick", form, EventArgs.Empty);
             return form;
         }
+    }
+
+    /// <summary>The wizard's pages, navigation, import, key and save.</summary>
+    public class WizardTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "wizard" + Guid.NewGuid().ToString("N"));
+
+        public WizardTests() { Directory.CreateDirectory(_folder); }
+
+        public void Dispose() { Directory.Delete(_folder, true); }
+
+        public string WriteResponses(int examinees = 300, double groupShift = 0)
+        {
+            string file = Path.Combine(_folder, "responses.csv");
+            DataInterop.Export.TextHtml.CreateDelimitedTextFile(TestData.Responses(examinees, 1, groupShift), file, ",");
+            return file;
+        }
 
         [Fact]
         public void NextAndBackWalkEveryProcessPages()
         {
-            foreach (string process in Processes())
+            foreach (string process in Wizard.Processes())
             {
                 string[] pages = MainMenu.PagesOf(process);
-                using (Form3 form = Open(process))
+                using (Form3 form = Wizard.Open(process))
                 {
-                    var tabs = Member<TabControl>(form, "tabControl1");
+                    var tabs = Wizard.Member<TabControl>(form, "tabControl1");
                     Assert.Equal(pages, tabs.TabPages.Cast<TabPage>().Select(t => t.Text));
-                    var next = Member<Button>(form, "button16");
-                    var back = Member<Button>(form, "button17");
+                    var next = Wizard.Member<Button>(form, "button16");
+                    var back = Wizard.Member<Button>(form, "button17");
                     for (int i = 1; i < pages.Length + 1; i++)
                     {
                         next.PerformClick();
                         Assert.Equal(pages[Math.Min(i, pages.Length - 1)], tabs.SelectedTab.Text);
-                        Assert.Equal(form.Instr[form.CurrentPage], Member<RichTextBox>(form, "instructions").Text);
+                        Assert.Equal(form.Instr[form.CurrentPage], Wizard.Member<RichTextBox>(form, "instructions").Text);
                     }
                     for (int i = pages.Length - 2; i >= -1; i--)
                         back.PerformClick();
@@ -111,7 +115,7 @@ namespace Tests
             DataInterop.Export.ExcelX.CreateNewExcel(xlsx, TestData.Responses(40));
             foreach (string file in new[] { WriteResponses(40), xlsx })
             {
-                using (Form3 form = Open(Labels.radioButton1Text))
+                using (Form3 form = Wizard.Open(Labels.radioButton1Text))
                 {
                     form.LoadResponses(file, DataFiles.TablesOf(file).FirstOrDefault());
                     Assert.Equal(40, form.ds.Tables["Responses"].Rows.Count);
@@ -119,9 +123,9 @@ namespace Tests
                     Assert.Equal(form.ds.Tables["Responses"].Columns.Cast<DataColumn>().Select(c => c.ColumnName),
                         items.Rows.Cast<DataRow>().Select(r => r.Field<string>("Name")));
                     Assert.True(items.Rows.Cast<DataRow>().All(r => r.IsNull("Key")));
-                    ShowPage(form, Labels.b3ItemKeysText);
-                    Assert.Equal(13, Member<DataGridView>(form, "dataGrid4").Rows.Count);
-                    Assert.Contains("40", Member<Label>(form, "labelRecords").Text);
+                    Wizard.ShowPage(form, Labels.b3ItemKeysText);
+                    Assert.Equal(13, Wizard.Member<DataGridView>(form, "dataGrid4").Rows.Count);
+                    Assert.Contains("40", Wizard.Member<Label>(form, "labelRecords").Text);
                 }
             }
         }
@@ -129,14 +133,14 @@ namespace Tests
         [Fact]
         public void KeyedItemsListTheirResponseCodes()
         {
-            using (Form3 form = Open(Labels.radioButton1Text))
+            using (Form3 form = Wizard.Open(Labels.radioButton1Text))
             {
                 form.LoadResponses(WriteResponses(60), "");
-                ShowPage(form, Labels.b3ItemKeysText);
+                Wizard.ShowPage(form, Labels.b3ItemKeysText);
                 DataTable items = form.ds.Tables[Labels.Items1];
                 items.Select("Name='Q01'")[0]["Key"] = "A";
                 items.Select("Name='Q02'")[0]["Key"] = "A";
-                Call(form, "CheckItems", form, EventArgs.Empty);
+                Wizard.Call(form, "CheckItems", form, EventArgs.Empty);
                 Assert.Equal(new[] { "Q01", "Q02" }, form.testitems);
                 Assert.Equal(new[] { "A", "B", "C" }, form.ds.Tables["Values"].Rows.Cast<DataRow>().Select(r => r.Field<string>("Values")));
                 Assert.Equal("1", items.Select("Name='Q01'")[0]["Level"]);

@@ -1,6 +1,9 @@
 using System;
 using System.Data;
 
+// Windows Forms under Mono is not safe to drive from several test threads at once.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     /// <summary>Generated response data: examinees answering 3PL items with known parameters.</summary>

@@ -3,6 +3,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Calculator;
 using PelreNo;
 using PelreNo.Analysis;
 using PelreNo.Resources;
@@ -42,6 +43,31 @@ namespace Tests
                 Assert.True(analysis.Rows[0].Field<double>("High") > analysis.Rows[0].Field<double>("Low"));
                 Assert.NotEqual("", Wizard.Member<RichTextBox>(form, "richTextBox2").Text);
                 Assert.Contains("Q03", Wizard.Member<ZedGraph.ZedGraphControl>(form, "zedGraphControl6").GraphPane.Title.Text);
+            }
+        }
+
+        [Fact]
+        public void ScalePageAddsRescaledIrtScores()
+        {
+            using (Form3 form = Wizard.Analyzed(Labels.radioButton1Text, _wizard.WriteResponses(300)))
+            {
+                DataTable scored = form.ds.Tables["Scored"];
+                for (int i = 0; i < scored.Rows.Count; i += 2) scored.Rows[i]["XWeight"] = 3.0;
+                Wizard.ShowPage(form, Labels.b13ScoresText);
+                Wizard.Member<TextBox>(form, "textBoxNewName").Text = "Scale500";
+                Wizard.Member<TextBox>(form, "textBoxMean").Text = "500";
+                Wizard.Member<TextBox>(form, "textBoxSD").Text = "100";
+                Wizard.Member<Button>(form, "btnCalculateScale").PerformClick();
+                DescriptiveResult result = new Descriptive(scored.Rows.Cast<DataRow>().Select(r => r.Field<double>("Scale500")).ToArray(),
+                    scored.Rows.Cast<DataRow>().Select(r => r.Field<double>("XWeight")).ToArray()).Result;
+                Assert.Equal(500, result.Mean, 6);
+                Assert.Equal(100, result.StdDev, 6);
+                Assert.Contains(Wizard.Member<DataGridView>(form, "dataGrid5").Columns.Cast<DataGridViewColumn>(), c => c.DataPropertyName == "Scale500");
+
+                Wizard.Member<RadioButton>(form, "rdoRescale").Checked = true;
+                Wizard.Member<TextBox>(form, "textBoxNewName").Text = "Rescaled";
+                Wizard.Member<Button>(form, "btnCalculateScale").PerformClick();
+                Assert.All(scored.Rows.Cast<DataRow>(), r => Assert.Equal(500 + 100 * r.Field<double>("IRTscore"), r.Field<double>("Rescaled"), 9));
             }
         }
 

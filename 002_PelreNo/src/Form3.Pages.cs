@@ -68,7 +68,14 @@ namespace PelreNo
             labelVariable.Text = Labels.group;
             labelFocal.Text = Labels.focusGroup;
             labelReference.Text = Labels.referenceGroup;
-            btnCalculate.Text = Labels.btnCalculate;
+            btnCalculate.Text = btnCalculateScale.Text = Labels.btnCalculate;
+            groupNewScore.Text = Labels.addnewScore;
+            labelNewName.Text = Labels.lblNewTestName;
+            toolTipScale.SetToolTip(textBoxNewName, Labels.typenewNameHere);
+            labelSetMean.Text = Labels.lblSetMean;
+            labelSetSD.Text = Labels.lblSetSD;
+            rdoSetScale.Text = Labels.rdoSetScale;
+            rdoRescale.Text = Labels.rdoRescale;
             btnAddLevels.Text = Labels.addlevels;
             btnEquate.Text = Labels.btnEquate;
             btnUpdate.Text = Labels.btnUpdate;
@@ -492,6 +499,20 @@ namespace PelreNo
             AddReviewGrid(Table("Scored"), 11);
             if (Table("Eigenvalues") != null)
                 DrawEigenGraph(zedGraphControl5, Table("Eigenvalues"), "Factor Loadings", "Eigenvalue");
+        }
+
+        private void BtnCalculateScaleClick(object sender, EventArgs e)
+        {
+            double mean, sd;
+            if (Table("Scored") == null) return;
+            if (textBoxNewName.Text.Trim() == "") MessageBox.Show(Labels.typenewNameHere);
+            else if (!double.TryParse(textBoxMean.Text, out mean)) MessageBox.Show(Labels.lblSetMean);
+            else if (!double.TryParse(textBoxSD.Text, out sd)) MessageBox.Show(Labels.lblSetSD);
+            else
+            {
+                ScaleScores.Add(Table("Scored"), textBoxNewName.Text.Trim(), mean, sd, rdoSetScale.Checked);
+                AddReviewGrid(Table("Scored"), 11);
+            }
         }
 
         private void DrawEigenGraph(ZedGraphControl graph, DataTable eigenvalues, string title, string yTitle)

@@ -144,6 +144,19 @@ namespace Tests
                 Assert.Equal(new[] { "Q01", "Q02" }, form.testitems);
                 Assert.Equal(new[] { "A", "B", "C" }, form.ds.Tables["Values"].Rows.Cast<DataRow>().Select(r => r.Field<string>("Values")));
                 Assert.Equal("1", items.Select("Name='Q01'")[0]["Level"]);
+
+                // Shift+Insert pastes spreadsheet lines into the keys; Ctrl+Insert copies.
+                var grid = Wizard.Member<DataGridView>(form, "dataGrid4");
+                int row = items.Rows.IndexOf(items.Select("Name='Q03'")[0]);
+                grid.CurrentCell = grid[grid.Columns["Key"].Index, row];
+                form.ActiveControl = grid;
+                Clipboard.SetText("B\r\nC\r\n");
+                Wizard.Call(form, "DgDataKeyDown", grid, new KeyEventArgs(Keys.Shift | Keys.Insert));
+                Assert.Equal(new object[] { "B", "C" }, new[] { "Q03", "Q04" }.Select(n => items.Select("Name='" + n + "'")[0]["Key"]));
+                Clipboard.SetText("Z");
+                Wizard.Call(form, "DgDataKeyDown", grid, new KeyEventArgs(Keys.Control | Keys.Insert));
+                Assert.Equal("B", items.Select("Name='Q03'")[0]["Key"]);
+                Assert.Equal("B", Clipboard.GetText().Trim());
             }
         }
 

@@ -284,7 +284,7 @@ namespace PelreNo
                 if (c.GetType() == typeof(DataGridView))
                 {
                     string s = Clipboard.GetText();
-                    string[] lines = s.Split('\n');
+                    string[] lines = s.Replace("\r\n", "\n").Split('\n');
 
                     DataGridView d = (DataGridView)c;
 
@@ -323,11 +323,11 @@ namespace PelreNo
 
         void DgDataKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Control && e.KeyCode == Keys.Delete || (e.Shift && e.KeyCode == Keys.Delete))
+            if (e.Control && (e.KeyCode == Keys.Delete || e.KeyCode == Keys.Insert) || (e.Shift && e.KeyCode == Keys.Delete))
             {
                 CopyClipboard();
             }
-            if (e.Control && e.KeyCode == Keys.Insert || (e.Shift && e.KeyCode == Keys.Insert))
+            if (e.Shift && e.KeyCode == Keys.Insert)
             {
                 PasteClipboard();
             }

@@ -1,3 +1,4 @@
+extern alias Uninstaller;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -8,6 +9,33 @@ namespace Tests
 {
     public class UninstallerTests
     {
+        [Fact]
+        public void SaveOpenWithRegistersTheExtensionAndItsCommand()
+        {
+            var saves = new Action<string, string, string>[]
+            {
+                new WebAuthentication.RegSettings("PelreNoTest").SaveOpenWith,
+                new Uninstaller::WebAuthentication.RegSettings("PelreNoTest").SaveOpenWith
+            };
+            try
+            {
+                foreach (var save in saves)
+                {
+                    save("pelretest", "PelreNoTest.File", "/opt/pelre no/PelreNo.exe");
+                    using (RegistryKey extension = Registry.ClassesRoot.OpenSubKey(".pelretest"))
+                        Assert.Equal("PelreNoTest.File", extension.GetValue(""));
+                    using (RegistryKey command = Registry.ClassesRoot.OpenSubKey(@"PelreNoTest.File\Shell\open\command"))
+                        Assert.Equal("\"/opt/pelre no/PelreNo.exe\" \"%1\"", command.GetValue(""));
+                    Registry.ClassesRoot.DeleteSubKeyTree(".pelretest");
+                }
+            }
+            finally
+            {
+                Registry.ClassesRoot.DeleteSubKeyTree("PelreNoTest.File", false);
+                Registry.CurrentUser.DeleteSubKeyTree(@"Software\PelreNoTest", false);
+            }
+        }
+
         [Fact]
         public void UninstallerStartsUnins000AndRemovesTheFolders()
         {

@@ -205,11 +205,11 @@ namespace WebAuthentication
     public void SaveOpenWith(string extention, string FileType, string ApplicationPath)
     {
       try{
-        rKey = getRegKeyFromClassesRoot("."+extention);
+        rKey = Registry.ClassesRoot.CreateSubKey("."+extention);
         rKey.SetValue("", FileType);
         rKey.Close();
-        rKey = getRegKeyFromClassesRoot(FileType+"\\Shell\\open\\command");
-        rKey.SetValue("", ApplicationPath+" %1");
+        rKey = Registry.ClassesRoot.CreateSubKey(FileType+"\\Shell\\open\\command");
+        rKey.SetValue("", "\""+ApplicationPath+"\" \"%1\"");
         rKey.Close();
       } catch(Exception e){
         System.Console.WriteLine(e.ToString());

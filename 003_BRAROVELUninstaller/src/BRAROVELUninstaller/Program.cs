@@ -30,19 +30,19 @@ namespace BRAROVELUninstaller
                 object tempfolder = r["Path"];
                 string exepath = tempfolder + @"\unins000.exe";
                 if (File.Exists(exepath))
-                    Process.Start(exepath, "/VERYSILENT /SUPPRESSMSGBOXES");
+                    Process.Start(exepath, "/VERYSILENT /SUPPRESSMSGBOXES").WaitForExit();
                 else
                 {
                     tempfolder = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + @"\BRAROVEL";
                     exepath = tempfolder + @"\unins000.exe";
                     if (File.Exists(exepath))
-                        Process.Start(exepath, "/VERYSILENT /SUPPRESSMSGBOXES");
+                        Process.Start(exepath, "/VERYSILENT /SUPPRESSMSGBOXES").WaitForExit();
                     else
                     {
                         tempfolder = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + @"\BRAROVEL";
                         exepath = tempfolder + @"\unins000.exe";
                         if (File.Exists(exepath))
-                            Process.Start(exepath, "/VERYSILENT /SUPPRESSMSGBOXES");
+                            Process.Start(exepath, "/VERYSILENT /SUPPRESSMSGBOXES").WaitForExit();
                     }
 
                 }
@@ -101,7 +101,7 @@ namespace BRAROVELUninstaller
                         operatingSystem = "95";
                         break;
                     case 10:
-                        if (vs.Revision.ToString() == "2222A")
+                        if (vs.Build == 2222)
                             operatingSystem = "98SE";
                         else
                             operatingSystem = "98";
@@ -132,8 +132,10 @@ namespace BRAROVELUninstaller
                     case 6:
                         if (vs.Minor == 0)
                             operatingSystem = "Vista";
-                        else
+                        else if (vs.Minor == 1)
                             operatingSystem = "7";
+                        else
+                            operatingSystem = vs.Minor == 2 ? "8" : "8.1";
                         break;
                     default:
                         break;

@@ -34,7 +34,7 @@ namespace BRAROVELUninstaller
                     {
                         // If the RegistryKey exists I get its value
                         // or null is returned.
-                        return (string)sk1.GetValue(KeyName.ToUpper());
+                        using (sk1) return (string)sk1.GetValue(KeyName.ToUpper());
                     }
                     catch (Exception e)
                     {
@@ -55,7 +55,7 @@ namespace BRAROVELUninstaller
                     // If the RegistryKey actually exists
                     if (sk1 != null)
                     {
-                        return sk1.SubKeyCount;
+                        using (sk1) return sk1.SubKeyCount;
                     }
                     else
                     {
@@ -81,7 +81,7 @@ namespace BRAROVELUninstaller
                     // If the RegistryKey actually exists
                     if (sk1 != null)
                     {
-                        return sk1.ValueCount;
+                        using (sk1) return sk1.ValueCount;
                     }
                     else
                     {

@@ -176,13 +176,13 @@ namespace WebAuthentication
         {
             try
             {
-                rKey = getRegKeyFromClassesRoot("." + extention);
+                rKey = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey("." + extention);
                 rKey.SetValue("", FileType);
                 rKey.Close();
 
 
-                rKey = getRegKeyFromClassesRoot(FileType + @"\Shell\open\command");
-                rKey.SetValue("", ApplicationPath + " %1");
+                rKey = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(FileType + @"\Shell\open\command");
+                rKey.SetValue("", "\"" + ApplicationPath + "\" \"%1\"");
                 rKey.Close();
             }
             catch (Exception ex)

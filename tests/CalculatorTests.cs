@@ -37,6 +37,19 @@ namespace Tests
             var d = new Descriptive(new[] { 2.0, 4.0 }, new[] { 1.0, 3.0 });
             Assert.Equal(3.5, d.Result.Mean, 6);
             Assert.Equal(4.0, d.Result.Max);
+            Assert.Equal(Math.Pow(2 * 4 * 4 * 4, 0.25), d.Result.GeometricMean, 6);
+            Assert.Equal(2 + 2 / 3.0, d.Result.Median, 6);
+            var quartiles = new Descriptive(new[] { 4.0, 1, 3, 2 }).Result;
+            Assert.Equal(new[] { 1.0, 2, 3 }, new[] { quartiles.FirstQuartile, quartiles.Median, quartiles.ThirdQuartile });
+        }
+
+        [Fact]
+        public void BetaDistFromMomentsRecoversBeta2And3()
+        {
+            // Beta(2, 3) on 0..1: mean 0.4, sd 0.2, skewness 2/7, kurtosis 3 - 9/14.
+            var beta = new BetaDist(0.4, 0.2, 2 / 7.0, 3 - 9 / 14.0);
+            Assert.Equal(0.3 * 0.7 * 0.7 * 12, beta.getPDFvalue(0.3), 6);
+            Assert.Equal(0.9 * 0.1 * 0.1 * 12, beta.getPDFvalue(0.9), 6);
         }
 
         [Fact]
@@ -52,6 +65,8 @@ namespace Tests
             Assert.Equal(0.75, means.Rows[0].Field<double>("variance"), 6);
             Assert.Equal(10.0, means.Rows[1].Field<double>("mean"), 6);
             Assert.Equal(1, means.Rows[1].Field<int>("ncases"));
+            Assert.Equal(Math.Sqrt(0.75 / 2), means.Rows[0].Field<double>("semean"), 6);
+            Assert.ThrowsAny<Exception>(() => new GroupedDescriptives().descriptives(table, "w", "nosuch", "g", "out", "g<3"));
         }
 
         [Fact]
@@ -77,6 +92,11 @@ namespace Tests
                 Assert.Equal(1.0, density.Sum(), 3);
                 Assert.True(density[density.Length / 2] > density[0] && density[density.Length / 2] > density.Last());
             }
+            var table = new DataTable();
+            table.Columns.Add("x", typeof(double)); table.Columns.Add("w", typeof(double));
+            table.Rows.Add(1.0, 1.0);
+            Assert.ThrowsAny<Exception>(() => new FiniteMixtures(table, "x", "nosuch"));
+            Assert.ThrowsAny<Exception>(() => new FiniteMixtures(table, "nosuch", "w", 1));
         }
 
         [Fact]
@@ -94,6 +114,58 @@ namespace Tests
             Assert.True(Math.Abs(high.MLEstimate - high.EAPEstimate) < 1);
             double pv = high.PlausibleValue;
             Assert.InRange(pv, -6.012, 6.012);
+            var errorFirst = estimate(new[] { 1.0, 1, 1, 1, 1, 1, 1, 1, 0, -1 });
+            Assert.True(errorFirst.MLError > 0);
+            Assert.Equal(high.MLEstimate, errorFirst.MLEstimate, 3);
+
+            // An item that no examinee below 0 answers correctly leaves no posterior weight there.
+            var step = new ScoreEstimator(new[] { 1000.0, 1.0 }, new[] { 0.0, -3.0 }, new double[2], new[] { 1.0, 1.0 },
+                new[] { "Q01", "Q02" }, new Calculator.Models.ResponseQuadrature { ItemNodeLikelihoods = new double[2][] },
+                new bool[2], nodes, -6, 6);
+            Assert.True(step.EAPEstimate > 1, step.EAPEstimate.ToString());
+        }
+
+        [Fact]
+        public void ItemsAbsentFromTheResponsesOrUnscoredLeaveTheOthersAsTheyAre()
+        {
+            var responses = TestData.Responses(400);
+            Func<DataTable, DataTable> calibrate = items =>
+            {
+                var psychometrics = new Psychometrics { CalibrationItemExceptions = new List<string>() };
+                psychometrics.SetupData(responses, items, "Weight", new string[0], "EAP", 3, "ID");
+                psychometrics.Calculatederivedscores(0);
+                psychometrics.CalculateItemparameters(4, "EAP");
+                return psychometrics.GetItemParameters();
+            };
+            DataTable plain = calibrate(TestData.Items());
+            DataTable extra = TestData.Items();
+            extra.Rows.Add(extra.NewRow().Also(r => { r["OK"] = false; r["Name"] = "ID"; }));
+            extra.Rows.Add(extra.NewRow().Also(r => { r["OK"] = true; r["Name"] = "Q00"; r["Key"] = "B"; }));
+            extra = calibrate(extra);
+            foreach (DataRow item in plain.Rows)
+            {
+                DataRow same = extra.Select("Name='" + item["Name"] + "'")[0];
+                Assert.Equal(item.Field<double>("PVal"), same.Field<double>("PVal"));
+                Assert.Equal(item.Field<double>("c"), same.Field<double>("c"));
+            }
+        }
+
+        [Fact]
+        public void BackgroundVariablesConditionTheIrtScores()
+        {
+            var responses = TestData.Responses(300);
+            Func<string[], double[]> scores = covariates =>
+            {
+                var psychometrics = new Psychometrics { CalibrationItemExceptions = new List<string>() };
+                psychometrics.SetupData(responses, TestData.Items(), "Weight", new string[0], "EAP", 2, "ID");
+                psychometrics.Calculatederivedscores(0);
+                psychometrics.CalculateItemparameters(4, "EAP");
+                psychometrics.CalculateAdvancedScores(responses.Copy(), "Weight", "EAP", covariates, new string[0], 90, 0, new string[0]);
+                return psychometrics.GetPersonResults().Rows.Cast<DataRow>().Select(r => r.Field<double>("IRTscore")).ToArray();
+            };
+            double[] plain = scores(new string[0]), conditioned = scores(new[] { "Group" });
+            Assert.DoesNotContain(conditioned, double.IsNaN);
+            Assert.True(plain.Zip(conditioned, (p, c) => Math.Abs(p - c) > 1e-6).Count(d => d) > 150);
         }
 
         [Fact]
@@ -113,6 +185,22 @@ namespace Tests
             Assert.True(Math.Abs(loadings[1][factorOfFirst]) > 3 * Math.Abs(loadings[1][1 - factorOfFirst]));
             Assert.True(Math.Abs(loadings[4][1 - factorOfFirst]) > 3 * Math.Abs(loadings[4][factorOfFirst]));
             Assert.Equal(300, analysis.FactorScores().Length);
+            Assert.Equal(2, new VarianceAnalysis(list, 0.6).VarmxLoadings()[0].Length);
+        }
+
+        [Fact]
+        public void ReliabilityAndCovariancesOfASmallTable()
+        {
+            double[][] list = { new[] { 1.0, 2, 1 }, new[] { 2.0, 4, 3 }, new[] { 3.0, 3, 2 }, new[] { 4.0, 5, 5 } };
+            Assert.Equal(0.9458128, new VarianceAnalysis(list, new[] { -1.0 }).IntraClass(), 6);
+            var analysis = new VarianceAnalysis(list.Concat(new[] { new[] { -1.0, 9, 9 } }).ToArray(), new[] { -1.0 });
+            var table = new DataTable();
+            foreach (var name in new[] { "w", "x", "y", "z" }) table.Columns.Add(name, typeof(double));
+            foreach (double[] row in list) table.Rows.Add(1.0, row[0], row[1], row[2]);
+            table.Rows.Add(1.0, -1.0, 9.0, 9.0);
+            Assert.Equal(1.25, analysis.Cov(table, "x", "x", "w"), 6);
+            analysis.CovallDt(table, "x", new[] { "z", "y", "x" }, "w");
+            Assert.Equal(new[] { 1.375, 1.0, 1.25 }, analysis.CovarianceMatrix()[2].Select(v => Math.Round(v, 6)));
         }
 
         [Fact]

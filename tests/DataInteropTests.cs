@@ -38,9 +38,10 @@ namespace Tests
         [Fact]
         public void CsvImportReadsQuotedFieldsAndTypesEachColumnByAllRows()
         {
-            File.WriteAllText(FileOf("a.csv"), "Name,Score,Code\n\"Smith, Ann\",1.5,7\n\"Bob \"\"B\"\"\",,x\n\nCy,3,8\n");
+            File.WriteAllText(FileOf("a.csv"), "Name,Score,Code\n\"Smith, Ann\",1.5,7\n\"Bob \"\"B\"\"\",,x\n\nCy,3,8\nDi,4\n");
             DataTable table = ImportFile(FileOf("a.csv"), "csv");
-            Assert.Equal(3, table.Rows.Count);
+            Assert.Equal(4, table.Rows.Count);
+            Assert.True(table.Rows[3].IsNull("Code"));
             Assert.Equal("Smith, Ann", table.Rows[0]["Name"]);
             Assert.Equal("Bob \"B\"", table.Rows[1]["Name"]);
             Assert.Equal(typeof(string), table.Columns["Score"].DataType);
@@ -57,7 +58,7 @@ namespace Tests
                 reader.GetCSVLine();
                 Assert.Throws<CSVReaderException>(() => reader.GetCSVLine());
             }
-            Assert.Equal(0, ImportFile(FileOf("bad.csv"), "csv").Rows.Count);
+            Assert.Throws<CSVReaderException>(() => ImportFile(FileOf("bad.csv"), "csv"));
         }
 
         [Fact]
@@ -72,9 +73,12 @@ namespace Tests
         [Fact]
         public void HtmlExportHoldsHeaderAndCells()
         {
-            string html = DataInterop.Export.TextHtml.ConvertDataTableToHtmlFile(Sample());
+            DataTable sample = Sample();
+            sample.Rows.Add("<b>Al & Co</b>", 3.0);
+            string html = DataInterop.Export.TextHtml.ConvertDataTableToHtmlFile(sample);
             Assert.Contains("<td align='left' valign='top'>Score</td>", html);
             Assert.Contains("<td align='left' valign='top'>Bob</td>", html);
+            Assert.Contains("<td align='left' valign='top'>&lt;b&gt;Al &amp; Co&lt;/b&gt;</td>", html);
         }
 
         [Fact]
@@ -84,6 +88,16 @@ namespace Tests
             Assert.Equal(new[] { "Sample" }, Excel.GetExcelSheetNames(FileOf("a.xls")));
             DataTable table = ImportFile(FileOf("a.xls"), "xls", "Sample");
             Assert.Equal(new object[] { "Bob", "2" }, table.Rows[1].ItemArray.Select(Convert.ToString).ToArray());
+
+            // A blank cell inside the header's width and a boolean cell read as they stand.
+            var workbook = new NPOI.HSSF.UserModel.HSSFWorkbook();
+            var sheet = workbook.CreateSheet("Cells");
+            sheet.CreateRow(0).Also(r => { r.CreateCell(0).SetCellValue("Name"); r.CreateCell(1).SetCellValue("Done"); r.CreateCell(2).SetCellValue("Score"); });
+            sheet.CreateRow(1).Also(r => { r.CreateCell(0).SetCellValue("Ann"); r.CreateCell(2).SetCellValue(3); });
+            sheet.CreateRow(2).Also(r => { r.CreateCell(0).SetCellValue("Bob"); r.CreateCell(1).SetCellValue(true); r.CreateCell(2).SetCellValue(4); });
+            using (var stream = File.Create(FileOf("cells.xls"))) workbook.Write(stream);
+            table = ImportFile(FileOf("cells.xls"), "xls", "Cells");
+            Assert.Equal(new[] { "Ann||3", "Bob|True|4" }, table.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)));
         }
 
         [Fact]
@@ -94,6 +108,17 @@ namespace Tests
             Assert.Equal(new[] { "Sample", "Second" }, Excel.GetExcelSheetNames(FileOf("a.xlsx")));
             DataTable table = ImportFile(FileOf("a.xlsx"), "xlsx", "Second");
             Assert.Equal(new object[] { "Bob", "2" }, table.Rows[1].ItemArray.Select(Convert.ToString).ToArray());
+            Assert.ThrowsAny<Exception>(() => ImportFile(FileOf("a.xlsx"), "xlsx", "NoSuchSheet"));
+            var formula = new DocumentFormat.OpenXml.Spreadsheet.Cell(new DocumentFormat.OpenXml.Spreadsheet.CellFormula("1+1"),
+                new DocumentFormat.OpenXml.Spreadsheet.CellValue("2"));
+            Assert.Equal("2", Excel.GetCellStringValue(null, formula));
+        }
+
+        [Fact]
+        public void ArrayListOfStringsBecomesATableOfTheirProperties()
+        {
+            DataTable table = DataTables.ArrayListToDataTable(new System.Collections.ArrayList { "ab", "c" });
+            Assert.Equal(new object[] { "2", "1" }, table.Rows.Cast<DataRow>().Select(r => Convert.ToString(r["Length"])).ToArray());
         }
 
         [Fact]

@@ -133,7 +133,7 @@ namespace Calculator {
                   Result.Sum = Result.Sum + data[i] * weightData[i];
                   pow[i] = Math.Pow(data[i], 2.0);
                   powsum = powsum + pow[i] * weightData[i];
-                  geometricMeanData = geometricMeanData * data[i] * weightData[i];
+                  geometricMeanData = geometricMeanData * Math.Pow(data[i], weightData[i]);
                   harmonicsumData = harmonicsumData + (weightData[i] / data[i]);
                   sumfreqw = sumfreqw + weightData[i] ;              
   
@@ -141,9 +141,9 @@ namespace Calculator {
               }
       }
 
-      // Count is the full array length, including entries skipped by the validity test, and it
-      // drives the sample-size factors below.
-      Result.Count = (uint)data.Length;
+      // Count is the number of entries that passed the validity test, and it drives the
+      // sample-size factors below.
+      Result.Count = (uint)dataelts;
 
       // With the example above, Mean = 14/4 = 3.5; with no accepted entries, Sum and sumfreqw are
       // both 0 and the result is NaN.
@@ -198,9 +198,9 @@ namespace Calculator {
         data.CopyTo(sortedData,0);
         weightData.CopyTo(sortedWeights, 0);
         Array.Sort(sortedData);
-        // Sorting data in place with sortedWeights as the items array moves each weight along with
-        // its value, so both sorted arrays line up index by index.
-        Array.Sort(data, sortedWeights);
+        // Sorting a copy of data with sortedWeights as the items array moves each weight along with
+        // its value, so both sorted arrays line up index by index and data keeps its order.
+        Array.Sort((double[])data.Clone(), sortedWeights);
 
         Result.sortedData = new double[data.Length];
         sortedData.CopyTo(Result.sortedData,0);
@@ -217,10 +217,11 @@ namespace Calculator {
     /// <summary>
     /// Totals the valid weights, then walks the cumulative weight until its share reaches p, which
     /// is a fraction such as 0.5 for the median. It takes the sorted value at that index as high
-    /// and the one before it as low, returns low when the two are equal, and otherwise adds an
-    /// offset scaled by high - low. For sorted 2 and 4 with weights 1 and 3, wsum is 4; at p 0.5
-    /// the share is 0.25 at index 0 and 1 at index 1, so n = 1, low = 2 and high = 4. Any
-    /// exception, such as a null or one-element array, yields 0.
+    /// and the one before it as low, returns low when the two are equal, and otherwise adds the
+    /// part of high's weight that p needs, times high - low. For sorted 2 and 4 with weights 1 and
+    /// 3, wsum is 4; at p 0.5 the share is 0.25 at index 0 and 1 at index 1, so n = 1, low = 2,
+    /// high = 4 and the result is 2 + (2 - 1) / 3 * 2. When the first value already reaches p, it
+    /// is the result. Any exception, such as a null array, yields 0.
     /// </summary>
     internal static double percentile(double[] sortedData, double[] sortedWeights, double p) {
       try
@@ -262,8 +263,8 @@ namespace Calculator {
           double low = 0.0;
           double prop1 = 0.0;
 
-          // n stays 0 when the first valid entry already reaches p or no entry does, and the pair
-          // then falls back to the first two elements.
+          // n stays 0 when the first valid entry already reaches p or no entry does, and the
+          // first element is then the result.
           if (n >= 1)
           {
               low = sortedData[n - 1];
@@ -272,14 +273,14 @@ namespace Calculator {
           else
           {
               low = sortedData[0];
-              high = sortedData[1];
+              high = sortedData[0];
           }
 
           if (high == low)
               return low;
 
-          px = p / 100;
-          pavail = px * -csum / wsum;
+          px = p * wsum;
+          pavail = (px - (csum - sortedWeights[n])) / sortedWeights[n];
           prop1 = pavail * (high - low);
 
           return low + prop1;

@@ -45,8 +45,8 @@ namespace Calculator
         private void paramest()
         {
             // v1 is the sum of the two shapes, since a_ + b_ = v1/2*(1+v2) + v1/2*(1-v2); e.g.
-            // skewness 0 and kurtosis 2 give v1 = 6*(2-0-1)/6 = 1.
-            double v1 = 6 * (kurtosis_ - Math.Pow(skewness_, 2.0) - 1) / (6 + 3 * Math.Pow(skewness_, 2.0) - 2 * skewness_);
+            // skewness 0 and kurtosis 1.8 give v1 = 6*(1.8-0-1)/(6-3.6) = 2.
+            double v1 = 6 * (kurtosis_ - Math.Pow(skewness_, 2.0) - 1) / (6 + 3 * Math.Pow(skewness_, 2.0) - 2 * kurtosis_);
             double v2 = Math.Sqrt(1 - (24 * (v1 + 1)) / ((v1 + 2) * (v1 + 3) * kurtosis_ - 3 * (v1 - 6) * (v1 + 1)));
 
             // The sign of the skewness decides which shape receives the larger (1 + v2) half: b_
@@ -65,7 +65,7 @@ namespace Calculator
             // Both bounds divide by sqrt(a_*b_), so the product of the shapes must be positive for
             // finite bounds.
             l_ = mean_ - (a_ * Math.Sqrt(Math.Pow(sigma_, 2.0) * (a_ + b_ + 1))) / (Math.Sqrt(a_ * b_));
-            u_ = mean_ - (b_ * Math.Sqrt(Math.Pow(sigma_, 2.0) * (a_ + b_ + 1))) / (Math.Sqrt(a_ * b_));
+            u_ = mean_ + (b_ * Math.Sqrt(Math.Pow(sigma_, 2.0) * (a_ + b_ + 1))) / (Math.Sqrt(a_ * b_));
         }
 
         public double getPDFvalue(double p)
@@ -396,7 +396,7 @@ namespace Calculator
         {
             DotNetMatrix.GeneralMatrix px = new DotNetMatrix.GeneralMatrix(x, 1);
             DotNetMatrix.GeneralMatrix pxmu = px.Subtract(mean_);
-            DotNetMatrix.GeneralMatrix xpxmu = pxmu.Transpose().Multiply(sigma_.Inverse()).Multiply(pxmu).Multiply(-0.5).Exp();
+            DotNetMatrix.GeneralMatrix xpxmu = pxmu.Multiply(sigma_.Inverse()).Multiply(pxmu.Transpose()).Multiply(-0.5).Exp();
             DotNetMatrix.GeneralMatrix p = xpxmu.Multiply(factor_);
             double retVal = p.Array[0][0];
 

@@ -78,6 +78,7 @@ namespace Calculator {
                 estimator();
             }
             catch {
+                throw;
             }
         } // Operate()
 
@@ -98,6 +99,7 @@ namespace Calculator {
                 estimator(distributionType);
             }
             catch {
+                throw;
             }
         } // Operate()
 
@@ -121,7 +123,7 @@ namespace Calculator {
             col.DataType = System.Type.GetType("System.Double");
             smoothed.Columns.Add(col);
             double total = 0d;
-            if (dsc.Result.StdDev > double.NaN) dsc.Result.StdDev = 0;
+            if (double.IsNaN(dsc.Result.StdDev)) dsc.Result.StdDev = 0;
             try {
                 // Rows.Add copies the array's values into a new DataRow, so this one buffer is
                 // reused for every node.
@@ -183,7 +185,7 @@ namespace Calculator {
             smoothed.Columns.Add(col);
             //  Normalizing constant
             double total = 0d;
-            if (dsc.Result.StdDev > double.NaN) {
+            if (double.IsNaN(dsc.Result.StdDev)) {
                 dsc.Result.StdDev = 0;
             }
             try {

@@ -19,7 +19,7 @@ namespace Calculator
         public DataTable descriptives(DataTable dt, string weightvar, string dependentvar, string groupvar, String outname, String filter)
         {
             // Working on a copy keeps the added columns off the caller's table; when any step
-            // throws, the empty catch lets this copy be returned.
+            // throws, the exception goes on to the caller.
             DataTable dt1 = dt.Copy();
 
             DataColumn dc1;
@@ -71,10 +71,13 @@ namespace Calculator
                 means.AcceptChanges();
 
                 dc1 = new DataColumn();
-                dc1.Expression = "variance/ncases";
                 dc1.DataType = Type.GetType("System.Double");
                 dc1.ColumnName = "semean";
                 means.Columns.Add(dc1);
+                // The standard error of the mean is the square root of variance/ncases, which a
+                // column expression cannot take.
+                foreach (DataRow row in means.Rows)
+                    row["semean"] = Math.Sqrt(Convert.ToDouble(row["variance"]) / Convert.ToDouble(row["ncases"]));
                 means.AcceptChanges();
 
                 means.TableName = "descriptives";
@@ -84,7 +87,7 @@ namespace Calculator
             }
             catch (Exception e)
             {
-
+                throw;
             }
 
             return dt1;

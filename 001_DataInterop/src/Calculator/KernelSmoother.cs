@@ -1,6 +1,6 @@
 /*
- * Produces a 25-row X / Distribution table that is built once in the constructor from x values,
- * weights and a Descriptive summary, then returned by GetSmoother. The parameterless estimator
+ * Produces an X / Distribution table (25 rows unless the first constructor asks for another count)
+ * from x values, weights and a Descriptive summary, then returned by GetSmoother. The parameterless estimator
  * works in standard units: each data point becomes (x - mean)/std, normal kernels of width 1/5 sit
  * on a grid from -4 to 4, and node positions are mapped back to data units afterwards. The typed
  * overload uses a grid of fixed width 100.1 starting at or below 0, with normal kernels on the raw
@@ -19,10 +19,9 @@ namespace Calculator {
         private Descriptive dsc;
 
         /// <summary>
-        /// The first constructor's optional argument sets this, but both estimators assign 25
-        /// before building the grid.
+        /// The first constructor's optional argument sets this; the others keep 25.
         /// </summary>
-        private int _nnodes = 15;
+        private int _nnodes = 25;
         private bool optimalnodes = true;
         private double fixedStdDev = 1;
         private double fixedMean;
@@ -76,6 +75,7 @@ namespace Calculator {
                 estimator();
             }
             catch {
+                throw;
             }
         } // Operate()
 
@@ -95,6 +95,7 @@ namespace Calculator {
                 estimator(distributionType);
             }
             catch {
+                throw;
             }
         } // Operate()
 
@@ -106,7 +107,6 @@ namespace Calculator {
         }
 
         private void estimator() {
-            _nnodes = 25;
             DataColumn col = new DataColumn("X");
             col.DataType = System.Type.GetType("System.Double");
             smoothed.Columns.Add(col);
@@ -117,7 +117,7 @@ namespace Calculator {
             smoothed.Columns.Add(col);
 
             double total = 0d;
-            if (dsc.Result.StdDev > double.NaN) dsc.Result.StdDev = 0;
+            if (double.IsNaN(dsc.Result.StdDev)) dsc.Result.StdDev = 0;
             try {
                 object[] row = new object[2];
                 for (int i = 0; i < _nnodes; i++) {
@@ -162,7 +162,6 @@ namespace Calculator {
         }
 
         private void estimator(int distributionType) {
-            _nnodes = 25;
             DataColumn col = new DataColumn("X");
             col.DataType = System.Type.GetType("System.Double");
             smoothed.Columns.Add(col);
@@ -173,7 +172,7 @@ namespace Calculator {
             smoothed.Columns.Add(col);
             //  Normalizing constant
             double total = 0d;
-            if (dsc.Result.StdDev > double.NaN) {
+            if (double.IsNaN(dsc.Result.StdDev)) {
                 dsc.Result.StdDev = 0;
             }
             try {

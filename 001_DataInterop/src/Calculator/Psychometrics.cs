@@ -96,14 +96,15 @@ namespace Calculator
                 if (parameter.Field<object>("Key") != null)
                 {
                     if (parameter.Field<bool>("OK") &&
-                        !parameter.Field<object>("Key").ToString().Contains(";"))
+                        !parameter.Field<object>("Key").ToString().Contains(";") &&
+                        _itemNames.Contains(parameter["Name"].ToString().Trim()))
                     {
                         symbols.Add(parameter["Name"].ToString().Trim());
                         names.Add(parameter["Key"].ToString().Trim());
                         _itemPositions.Add(parameter["Name"].ToString(), itemc);
+                        itemc++;
                     }
                 }
-                itemc++;
             }
             itemc = 0;
             foreach (DataRow row in responseData.Rows)
@@ -542,7 +543,12 @@ namespace Calculator
                 return;
             }
             var rowresponses = _scoredmatrix[rowcnNodesNnPVs[0]];
-            var rrs = _responseQuadratures[rowcnNodesNnPVs[0]];
+            var rrs = _responseQuadratures[rowcnNodesNnPVs[0]] ?? new ResponseQuadrature()
+            {
+                ItemNodeLikelihoods = new double[_itemNames.Count][],
+                RespondentId = rowcnNodesNnPVs[0],
+                TotalLikelihood = new double[nodes.Count()]
+            };
             if (rrs.ItemNodeLikelihoods.Length < _itemNames.Count)
             {
                 rrs.ItemNodeLikelihoods = new double[_itemNames.Count][];
@@ -576,11 +582,11 @@ namespace Calculator
             {
                 _nodes[i] = start + (inc * i);
             }
-            _scoredResponses.AcceptChanges();
+            _scoredResponses?.AcceptChanges();
             DotNetMatrix.GeneralMatrix bs = new DotNetMatrix.GeneralMatrix(beta, beta.Count());
             SmartThreadPool smartThreadPool = new SmartThreadPool(100000, Environment.ProcessorCount * 2);
             var mean = new GeneralMatrix(corollary).Multiply(bs).Transpose().Array[0];
-            for (int rowc = 0; rowc < _scoredResponses.Rows.Count; rowc++)
+            for (int rowc = 0; rowc < _scoredmatrix.Count(); rowc++)
             {
                 smartThreadPool.QueueWorkItem(Scorer2, new int[] { rowc, nPVs }, mean[rowc], stError, _nodes);
             }
@@ -638,6 +644,7 @@ namespace Calculator
                     var cond2 = _calibrationirtScores[i] - _scores[i][_scorePositions["IRTscore"]];
                     if (!(Math.Abs((double)cond2) < 0.01))
                     {
+                        _calibrationirtScores[i] = _scores[i][_scorePositions["IRTscore"]];
                         continue;
                     }
                 }
@@ -802,12 +809,12 @@ namespace Calculator
                     parameterrow.IsNull("a") || parameterrow.IsNull("b") || parameterrow.IsNull("c"))
                     || !(_itemNames.Contains(parameterrow.Field<string>("Name").Trim())))
                     continue;
-                var rows = _itemparameters.Select("Convert(Key,'System.String')<>'' AND OK=True AND Name LIKE '%" + thing + "@%'").OrderBy(p => p.Field<string>("Name"));
+                var rows = _itemparameters.Select("Convert(Key,'System.String')<>'' AND OK=True AND Name LIKE '" + thing + "@%'").OrderBy(p => p.Field<string>("Name"));
                 var irps = new List<ItemResponseProbability>();
                 foreach (var dataRow in rows)
                 {
                     double thesecond;
-                    if ((double.TryParse(name.Split('@')[1], out thesecond)))
+                    if ((double.TryParse(dataRow.Field<string>("Name").Split('@')[1], out thesecond)))
                     {
                         var a = dataRow.Field<double>("a");
                         var c = dataRow.Field<double>("c");
@@ -877,6 +884,7 @@ namespace Calculator
                 itemc++;
             }
             smartThreadPool.WaitForIdle();
+            smartThreadPool.Shutdown();
             itemc = 0;
             foreach (string name in _itemNames)
             {
@@ -1008,12 +1016,12 @@ namespace Calculator
                     parameterrow.IsNull("a") || parameterrow.IsNull("b") || parameterrow.IsNull("c"))
                     || !(_itemNames.Contains(parameterrow.Field<string>("Name").Trim())))
                     continue;
-                var rows = _itemparameters.Select("Convert(Key,'System.String')<>'' AND OK=True AND Name LIKE '%" + thing + "@%'").OrderBy(p => p.Field<string>("Name"));
+                var rows = _itemparameters.Select("Convert(Key,'System.String')<>'' AND OK=True AND Name LIKE '" + thing + "@%'").OrderBy(p => p.Field<string>("Name"));
                 var irps = new List<ItemResponseProbability>();
                 foreach (var dataRow in rows)
                 {
                     double thesecond;
-                    if ((double.TryParse(name.Split('@')[1], out thesecond)))
+                    if ((double.TryParse(dataRow.Field<string>("Name").Split('@')[1], out thesecond)))
                     {
                         var a = dataRow.Field<double>("a");
                         var c = dataRow.Field<double>("c");
@@ -1258,12 +1266,15 @@ namespace Calculator
                         if (itemname.Contains("@"))
                         {
                             double thesecond;
-                            double.TryParse(itemname, out thesecond);
+                            double.TryParse(itemname.Split('@')[1], out thesecond);
                             psum += value * thesecond;
                             nsum += thesecond;
-                        }                        
-                        psum += value;
-                        nsum += 1;
+                        }
+                        else
+                        {
+                            psum += value;
+                            nsum += 1;
+                        }
                     }
                 }
                 personranks[_scorePositions["TrueScore"]] = Math.Round(psum / nsum * 100, 5);
@@ -1317,12 +1328,12 @@ namespace Calculator
                         {
                             keys.Add(key0);
                         }
-                        var norminvkeys = _itemparameters.Select("Convert(Key,'System.String')<>'' AND OK=True AND Name LIKE '%" + key0 + "@%'").OrderBy(p => p.Field<string>("Name"));
+                        var norminvkeys = _itemparameters.Select("Convert(Key,'System.String')<>'' AND OK=True AND Name LIKE '" + key0 + "@%'").OrderBy(p => p.Field<string>("Name"));
                         var irps = new List<ItemResponseProbability>();
                         foreach (var dataRow in norminvkeys)
                         {
                             double thesecond;
-                            if (!(double.TryParse(name.Split('@')[1], out thesecond)))
+                            if (!(double.TryParse(dataRow.Field<string>("Name").Split('@')[1], out thesecond)))
                             {
                                 continue;
                             }

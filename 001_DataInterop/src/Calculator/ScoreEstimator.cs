@@ -156,13 +156,15 @@ namespace Calculator
             for (i = 0; i < nNodes; i++)
             {
                 quadratureLikelihoods[i] = 0;
+                bool started = false;
                 for (j = 0; j < nItems; j++)
                 {
                     if (Itemnodelikelihoods[j] != null && Itemnodelikelihoods[j].Count() >= nNodes)
                     {
-                        if (Math.Abs(quadratureLikelihoods[i] - 0) < double.Epsilon)
+                        if (!started)
                         {
                             quadratureLikelihoods[i] += ((!double.IsNaN(Itemnodelikelihoods[j][i])) ? Itemnodelikelihoods[j][i] : 0);
+                            started = true;
                         }
                         else
                         {
@@ -317,9 +319,9 @@ namespace Calculator
                     double fdd = 0;
 
                     _intplScore = new simpleInterpolation(_nodes, quadratureLikelihoods);
-                    _MLEscore = _EAPscore;
+                    _MLEscore = EAPEstimate;
 
-                    while (deltaEstimate > (_upper - _lower) / 3000d)
+                    for (int it = 0; deltaEstimate > (_upper - _lower) / 3000d && it < 40; it++)
                     {
                         nextEstimate = _MLEscore;
                         _intplScore.splinedifferentiation(_MLEscore, ref estimate, ref maxRespProb, ref fdd);

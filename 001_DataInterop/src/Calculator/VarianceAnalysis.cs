@@ -312,7 +312,6 @@ namespace Calculator
         {
             try
             {
-                if (column1 == column2) return 1.0;
                 double xytotal = 0.0;
                 double xtotal = 0.0;
                 double ytotal = 0.0;
@@ -348,8 +347,8 @@ namespace Calculator
         /// <returns></returns>
         public void CovallDt(DataTable inputData, string column1, string[] variableNames, string weightName)
         {
-            var index1 = inputData.Columns.IndexOf(column1);
-            var index2 = inputData.Columns.IndexOf(variableNames[0]);
+            var index1 = Array.IndexOf(variableNames, column1);
+            var index2 = Array.IndexOf(variableNames, variableNames[0]);
             double[] output = new double[ncolumns];
             try
             {
@@ -366,7 +365,7 @@ namespace Calculator
                         var weight = (double)row[weightName];
                         var xTemp = (double)row[column1];
                         var yTemp = (double)row[column2];
-                        if (weight > 0 && !missingvalues.Contains(yTemp))
+                        if (weight > 0 && !missingvalues.Contains(xTemp) && !missingvalues.Contains(yTemp))
                         {
                             xytotal += xTemp * yTemp * weight;
                             xtotal += xTemp * weight;
@@ -379,12 +378,12 @@ namespace Calculator
                 }
 
                 covariancematrix[index1 - index2] = output;
-                trace += covariancematrix[index1 - index2][index1 - index2];
+                lock (covariancematrix) trace += covariancematrix[index1 - index2][index1 - index2];
             }
             catch (Exception)
             {
                 covariancematrix[index1] = output;
-                trace += covariancematrix[index1][index1];
+                lock (covariancematrix) trace += covariancematrix[index1][index1];
             }
         }
 
@@ -444,12 +443,11 @@ namespace Calculator
                 foreach (double eig in eigenvalues)
                 {
                     eigtemp += eig;
+                    i++;
                     if ((eigtemp / total >= minVariance))
                     {
                         break;
                     }
-
-                    i++;
                 }
             }
 
@@ -504,7 +502,7 @@ namespace Calculator
                 }
             }
 
-            intraclass = (double)nrows / (nrows - 1) * (1.0 - numerator / denominator);
+            intraclass = (double)ncolumns / (ncolumns - 1) * (1.0 - numerator / denominator);
         }
 
         private void CalculateFactorScores()
@@ -565,7 +563,7 @@ namespace Calculator
                 double[] row = new double[ncolumns];
                 for (int j = 0; j < ncolumns; j++)
                 {
-                    row[j] = covariancematrix[i][j] / (sd[i] * sd[j]);
+                    row[j] = sd[i] * sd[j] > 0.0 ? covariancematrix[i][j] / (sd[i] * sd[j]) : 0.0;
                 }
 
                 correlation[i] = row;

@@ -84,6 +84,8 @@ namespace DataInterop.Export
         public void AddBulkRecords(string tblName, DataTable values)
         {            
             con.Open();
+            try
+            {
 
             int count = 0;
             List<string> al = new List<string>();
@@ -99,8 +101,8 @@ namespace DataInterop.Export
                 if (count > 254) break;
             }
             string Createstr = CreateTableQuery(al, types, tblName);
-            // A table named Values becomes Numeric_values here and again in the INSERT below, so
-            // both statements address the same sheet.
+            // A table name that starts with Values (an SQL keyword) starts with Numeric_values here
+            // and again in the INSERT below, so both statements address the same sheet.
             Createstr= Createstr.Replace(" Values", " Numeric_values");
             OleDbCommand myCommand = new OleDbCommand(Createstr, con);
             myCommand.ExecuteNonQuery();
@@ -127,12 +129,16 @@ namespace DataInterop.Export
                 
                 // The $ suffix addresses the worksheet that the CREATE TABLE made; OLE DB matches
                 // ? placeholders by position, so parameters must be added in column order.
-                myCommand = new OleDbCommand(" INSERT INTO [" + tblName.Replace("Values","Numeric_values") + "$] VALUES (" + sb.ToString() + ")", con);
+                myCommand = new OleDbCommand(" INSERT INTO [" + (tblName.StartsWith("Values") ? "Numeric_values" + tblName.Substring(6) : tblName) + "$] VALUES (" + sb.ToString() + ")", con);
                 foreach (object parameter in parameters)
                     myCommand.Parameters.AddWithValue("?", parameter);
                 myCommand.ExecuteNonQuery();
             }
-            con.Close();
+            }
+            finally
+            {
+                con.Close();
+            }
         }
 
         public static void AddNewExcel(string filename, DataTable dt)

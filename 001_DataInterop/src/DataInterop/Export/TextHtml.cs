@@ -46,7 +46,7 @@ namespace DataInterop.Export
                 foreach (DataColumn col in targetTable.Columns)
                 {
                     htmlTable.Append("<td align='left' valign='top'>");
-                    htmlTable.Append(col.ColumnName);
+                    htmlTable.Append(System.Net.WebUtility.HtmlEncode(col.ColumnName));
                     htmlTable.Append("</td>");
                 }
                 htmlTable.Append("</tr>");
@@ -57,7 +57,7 @@ namespace DataInterop.Export
                     foreach (DataColumn col in targetTable.Columns)
                     {
                         htmlTable.Append("<td align='left' valign='top'>");
-                        htmlTable.Append(row[col.ColumnName].ToString());
+                        htmlTable.Append(System.Net.WebUtility.HtmlEncode(row[col.ColumnName].ToString()));
                         htmlTable.Append("</td>");
                     }
                     htmlTable.Append("</tr>");

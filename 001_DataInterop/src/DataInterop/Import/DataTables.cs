@@ -29,6 +29,7 @@ namespace DataInterop.Import
             var columns = GetFileColumns(dt);
             var headerTable = new DataTable("Variables");
             headerTable = StringArrayToDataTable(columns.ToArray());
+            headerTable.TableName = "Variables";
             if (columns.Count > 0)
             {
                 headerTable.Columns[0].ColumnName = "Name";
@@ -49,14 +50,14 @@ namespace DataInterop.Import
             var dt = new DataTable();
             DataRow dr;
             
-            if (alist[0] == null)
+            if (alist.Count == 0 || alist[0] == null)
             {
                 throw new FormatException("Parameter ArrayList empty");
             }
             
             dt.TableName = alist[0].GetType().Name;
 
-            var piT = alist[0].GetType().GetProperties();
+            var piT = Array.FindAll(alist[0].GetType().GetProperties(), p => p.GetIndexParameters().Length == 0);
             for(int i=0; i<piT.Length; i++)
             {
                 dt.Columns.Add(piT[i].Name, piT[i].PropertyType);

@@ -62,8 +62,9 @@ namespace DataInterop.Import
             {
                 if (Path.GetExtension(filePath).Equals(".xls"))//for 97-03 Excel file
                 {
-                    FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-                    HSSFWorkbook workbook = new HSSFWorkbook(fs);
+                    HSSFWorkbook workbook;
+                    using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
+                        workbook = new HSSFWorkbook(fs);
                     var sheets = new List<string>();
                     for (var i = 0; i < workbook.NumberOfSheets; i++)
                     {
@@ -78,7 +79,7 @@ namespace DataInterop.Import
                 else if (Path.GetExtension(filePath).Equals(".xlsx"))//for 2007 Excel file
                 {
                     var sheets = new List<string>();
-                    using (var document = SpreadsheetDocument.Open(filePath, true))
+                    using (var document = SpreadsheetDocument.Open(filePath, false))
                     {
                         var workbookPart = document.WorkbookPart;
                        var sheetcollection = workbookPart.Workbook.Sheets;
@@ -123,7 +124,9 @@ namespace DataInterop.Import
             {
                 try
                 {
-                    string excelConnectionString = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + _FileName + ";Extended Properties=Excel 8.0;";
+                    string excelConnectionString = Path.GetExtension(_FileName).Equals(".xlsx")
+                        ? @"Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + _FileName + ";Extended Properties=Excel 12.0;"
+                        : @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + _FileName + ";Extended Properties=Excel 8.0;";
                     conn = new OleDbConnection(excelConnectionString);
                     conn.Open();
                     DataTable dtStandardTableSchema = conn.GetSchema(OleDbMetaDataCollectionNames.Tables);
@@ -139,8 +142,7 @@ namespace DataInterop.Import
                 }
                 catch (Exception)
                 {
-                    new Exception();
-                    return new DataTable();
+                    throw;
                 }
                 finally
                 {
@@ -230,8 +232,9 @@ namespace DataInterop.Import
                 {
 
 
-                    FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read);
-                    HSSFWorkbook workbook = new HSSFWorkbook(stream);
+                    HSSFWorkbook workbook;
+                    using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read))
+                        workbook = new HSSFWorkbook(stream);
 
 
                     NPOI.SS.UserModel.ISheet sheet = workbook.GetSheet(sheetName);
@@ -243,10 +246,10 @@ namespace DataInterop.Import
                     if (headerRow == null)
                         return dt;
 
-                    int cellCount = headerRow.Cells.Count;
+                    int cellCount = headerRow.LastCellNum;
                     for (int j = 0; j < cellCount; j++)
                     {
-                        dt.Columns.Add(headerRow.GetCell(j).StringCellValue);
+                        dt.Columns.Add(Convert.ToString(headerRow.GetCell(j)));
                     }
 
                     // create rows
@@ -261,14 +264,22 @@ namespace DataInterop.Import
                             NPOI.SS.UserModel.IRow row = sheet.GetRow(i);
                             for (int j = 0; j < cellCount; j++)
                             {
-                                Boolean booll = row.GetCell(j).CellType == NPOI.SS.UserModel.CellType.Numeric;
+                                // An empty cell stays empty; a formula gives its last calculated value.
+                                NPOI.SS.UserModel.ICell cell = row.GetCell(j);
+                                NPOI.SS.UserModel.CellType type = cell == null ? NPOI.SS.UserModel.CellType.Blank
+                                    : cell.CellType == NPOI.SS.UserModel.CellType.Formula ? cell.CachedFormulaResultType : cell.CellType;
+                                Boolean booll = type == NPOI.SS.UserModel.CellType.Numeric;
                                 if (booll)
                                 {
-                                    items[j] = row.GetCell(j).NumericCellValue;
+                                    items[j] = cell.NumericCellValue;
                                 }
-                                else
+                                else if (type == NPOI.SS.UserModel.CellType.Boolean)
                                 {
-                                    items[j] = row.GetCell(j).StringCellValue;
+                                    items[j] = cell.BooleanCellValue;
+                                }
+                                else if (type == NPOI.SS.UserModel.CellType.String)
+                                {
+                                    items[j] = cell.StringCellValue;
 
                                 }
                             }
@@ -281,7 +292,7 @@ namespace DataInterop.Import
                 }
                 catch
                 {
-                    return dt;
+                    throw;
                 }
 
 
@@ -305,7 +316,7 @@ namespace DataInterop.Import
 
                         for (int jdx = 1; jdx <= colCount; jdx++)
                         {
-                            dt2.Columns.Add(worksheet.Cells[1, jdx].Value.ToString());
+                            dt2.Columns.Add(Convert.ToString(worksheet.Cells[1, jdx].Value));
                         }
 
 
@@ -331,7 +342,7 @@ namespace DataInterop.Import
                 catch(Exception ex)
                 {
                     Console.WriteLine(ex.ToString());
-                    return dt2;
+                    throw;
                 }
 
             }
@@ -344,7 +355,7 @@ namespace DataInterop.Import
 // reading of OpenXML 
  public static string GetCellStringValue(SharedStringTablePart stringTablePart, Cell cell)
  {
- string cellValue = cell.FirstChild.InnerXml;
+ string cellValue = cell.CellValue != null ? cell.CellValue.InnerText : cell.InnerText;
 
  if (cell.DataType != null && cell.DataType.Value == CellValues.SharedString)
  return stringTablePart.SharedStringTable.ChildElements[int.Parse(cellValue)].InnerText;
@@ -353,7 +364,7 @@ namespace DataInterop.Import
  }
         public static double GetCellNumericValue(SharedStringTablePart stringTablePart, Cell cell)
         {
-            string cellValue = cell.FirstChild.InnerXml;
+            string cellValue = cell.CellValue != null ? cell.CellValue.InnerText : cell.InnerText;
 
             if (cell.DataType != null && cell.DataType.Value == CellValues.SharedString)
                 return Convert.ToDouble(stringTablePart.SharedStringTable.ChildElements[int.Parse(cellValue)].InnerText);

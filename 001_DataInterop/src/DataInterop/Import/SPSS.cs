@@ -26,7 +26,7 @@ namespace DataInterop.Import
                 catch (Exception e)
                 {
                     Console.Write(e.Message);
-                    return openFile;
+                    throw;
                 }
 
             }
@@ -45,7 +45,7 @@ namespace DataInterop.Import
             }
             catch
             {
-                return  myDataTable;
+                throw;
             }
         }
     }

@@ -44,7 +44,7 @@ namespace DataInterop.Import
                         bool isDouble = true;
                         for (int i = 1; i <= allarray.GetUpperBound(0) && i < 100; i++)
                         {
-                            if (!Utilities.IsNumeric(allarray[i][j]))
+                            if (j < allarray[i].Length && !Utilities.IsNumeric(allarray[i][j]))
                             {
                                 isDouble = false;
                                 break;
@@ -66,7 +66,7 @@ namespace DataInterop.Import
                     for (int i = 1; i < allarray.Length; i++)
                     {
                         DataRow newrow = dt.NewRow();
-                        for (int fieldcnt = 0; fieldcnt < allarray[1].Length; fieldcnt++)
+                        for (int fieldcnt = 0; fieldcnt < allarray[i].Length; fieldcnt++)
                         {
                             if (dt.Columns[fieldcnt].DataType == typeof(double))
                             {
@@ -86,8 +86,7 @@ namespace DataInterop.Import
             catch (Exception e)
             {
                 Console.Write(e.Message);
-                var dt = new DataTable();
-                return dt;
+                throw;
             }
         }
     }

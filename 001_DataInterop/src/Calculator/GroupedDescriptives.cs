@@ -2,8 +2,9 @@
  * Computes weighted per-group statistics over a copy of a data table. descriptives adds expression
  * columns for each row's weighted value and weighted square. It groups the copy through
  * DataSetHelper.SelectGroupByInto with sums, extremes and a case count, keeping only rows that
- * have a positive weight and also pass the caller's filter. It then adds mean, variance and semean
- * as expression columns on the grouped table and returns that table. SortDataTable reorders a
+ * have a positive weight and also pass the caller's filter. It then adds mean and variance as
+ * expression columns and semean as their standard error on the grouped table and returns that
+ * table; a failure goes to the caller. SortDataTable reorders a
  * table in place through a sorted clone.
  */
 using System;

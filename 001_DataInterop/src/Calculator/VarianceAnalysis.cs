@@ -380,10 +380,11 @@ namespace Calculator
                 covariancematrix[index1 - index2] = output;
                 lock (covariancematrix) trace += covariancematrix[index1 - index2][index1 - index2];
             }
-            catch (Exception)
+            catch (Exception exception)
             {
                 covariancematrix[index1] = output;
                 lock (covariancematrix) trace += covariancematrix[index1][index1];
+                throw exception;
             }
         }
 

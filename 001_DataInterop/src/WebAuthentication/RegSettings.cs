@@ -55,7 +55,7 @@ namespace WebAuthentication
           return value;
         } catch (Exception e){
           System.Console.WriteLine(e.ToString());
-          return "" ;
+          return null;
         }
       }
       set{
@@ -73,6 +73,7 @@ namespace WebAuthentication
         } catch (Exception e) {
           System.Console.WriteLine(e.ToString());
           //Could not save the value
+          throw;
         }
       }
     }
@@ -174,6 +175,7 @@ namespace WebAuthentication
           rKey.Close();
         }catch(Exception e){
           System.Console.WriteLine(e.ToString());
+          throw;
         }
       }
     }

@@ -38,7 +38,7 @@ namespace WebAuthentication
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.ToString());
-                    return "";
+                    return null;
                 }
             }
             set
@@ -56,6 +56,7 @@ namespace WebAuthentication
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.ToString());
+                    throw;
                 }
             }
         }
@@ -154,6 +155,7 @@ namespace WebAuthentication
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.ToString());
+                    throw;
                 }
             }
         }

@@ -27,26 +27,26 @@ namespace BRAROVELUninstaller
             try
             {
                 RegSettings r = new RegSettings("ZALROZA_BRAROVEL");
-                object tempfolder = r["Path"];
-                string exepath = tempfolder + @"\unins000.exe";
+                object installFolder = r["Path"];
+                string exepath = installFolder + @"\unins000.exe";
                 if (File.Exists(exepath))
                     Process.Start(exepath, "/VERYSILENT /SUPPRESSMSGBOXES").WaitForExit();
                 else
                 {
-                    tempfolder = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + @"\BRAROVEL";
-                    exepath = tempfolder + @"\unins000.exe";
+                    installFolder = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + @"\BRAROVEL";
+                    exepath = installFolder + @"\unins000.exe";
                     if (File.Exists(exepath))
                         Process.Start(exepath, "/VERYSILENT /SUPPRESSMSGBOXES").WaitForExit();
                     else
                     {
-                        tempfolder = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + @"\BRAROVEL";
-                        exepath = tempfolder + @"\unins000.exe";
+                        installFolder = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + @"\BRAROVEL";
+                        exepath = installFolder + @"\unins000.exe";
                         if (File.Exists(exepath))
                             Process.Start(exepath, "/VERYSILENT /SUPPRESSMSGBOXES").WaitForExit();
                     }
 
                 }
-                Directory.Delete(tempfolder.ToString(), true);
+                Directory.Delete(installFolder.ToString(), true);
                 string userroot = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + "\\BRAROVEL";
                 if (Directory.Exists(userroot))
                 {
@@ -61,17 +61,17 @@ namespace BRAROVELUninstaller
             //Remove the folder from both Desktop and Common Desktop
             try
             {
-                string filename = Environment.GetFolderPath(Environment.SpecialFolder.CommonDesktopDirectory) + "\\" + "BRAROVEL";
-                if (Directory.Exists(filename))
+                string folder = Environment.GetFolderPath(Environment.SpecialFolder.CommonDesktopDirectory) + "\\" + "BRAROVEL";
+                if (Directory.Exists(folder))
                 {
-                    Directory.Delete(filename, true);
+                    Directory.Delete(folder, true);
                 }
 
 
-                filename = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + "\\BRAROVEL";
-                if (Directory.Exists(filename))
+                folder = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + "\\BRAROVEL";
+                if (Directory.Exists(folder))
                 {
-                    Directory.Delete(filename, true);
+                    Directory.Delete(folder, true);
                 }
 
                 string userroot = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + "\\BRAROVEL";

@@ -53,7 +53,7 @@ namespace Calculator
                         case "last": value = group.Last()[field.Source]; break;
                         case "count": value = values.Count; break;
                         case "sum": value = values.Sum(v => Convert.ToDouble(v)); break;
-                        case "avg": value = values.Count == 0 ? (object)DBNull.Value : values.Average(v => Convert.ToDouble(v)); break;
+                        case "avg": value = values.Count == 0 ? DBNull.Value : values.Average(v => Convert.ToDouble(v)); break;
                         case "min": value = values.Count == 0 ? DBNull.Value : values.Min(); break;
                         case "max": value = values.Count == 0 ? DBNull.Value : values.Max(); break;
                         default: throw new ArgumentException("Unknown aggregate " + field.Aggregate);

@@ -511,14 +511,14 @@ namespace Calculator
             _responseQuadratures[rowc] = null;
         }
 
-        private void Scorer1(int[] rowcnNodesNnPVs, double mean, double stError, double[] nodes)
+        private void Scorer1(int[] rowAndPVs, double mean, double stError, double[] nodes)
         {
-            if (rowcnNodesNnPVs[0] >= _scoredmatrix.Count())
+            if (rowAndPVs[0] >= _scoredmatrix.Count())
             {
                 return;
             }
-            var rowresponses = _scoredmatrix[rowcnNodesNnPVs[0]];
-            var rrs = _responseQuadratures[rowcnNodesNnPVs[0]];
+            var rowresponses = _scoredmatrix[rowAndPVs[0]];
+            var rrs = _responseQuadratures[rowAndPVs[0]];
             if (rrs.ItemNodeLikelihoods.Length < _itemNames.Count)
             {
                 rrs.ItemNodeLikelihoods = new double[_itemNames.Count][];
@@ -526,27 +526,27 @@ namespace Calculator
             ScoreEstimator est = new ScoreEstimator(_a, _b, _c, rowresponses, _itemNames.ToArray(), rrs,
                 _calibratedItems, nodes, _lower, _upper);
             est.Conditioner(mean, stError, 0, 0, 1);
-            _responseQuadratures[rowcnNodesNnPVs[0]].ItemNodeLikelihoods = est.Itemnodelikelihoods;
-            _scores[rowcnNodesNnPVs[0]][_scorePositions["IRTscore"]] = est.MLEstimate;
-            _scores[rowcnNodesNnPVs[0]][_scorePositions["IRTerror"]] = est.EAPError;
-            _scores[rowcnNodesNnPVs[0]][_scorePositions["IRTskew"]] = est.EAPSkewness;
-            _scores[rowcnNodesNnPVs[0]][_scorePositions["IRTkurt"]] = est.EAPKurtosis;
+            _responseQuadratures[rowAndPVs[0]].ItemNodeLikelihoods = est.Itemnodelikelihoods;
+            _scores[rowAndPVs[0]][_scorePositions["IRTscore"]] = est.MLEstimate;
+            _scores[rowAndPVs[0]][_scorePositions["IRTerror"]] = est.EAPError;
+            _scores[rowAndPVs[0]][_scorePositions["IRTskew"]] = est.EAPSkewness;
+            _scores[rowAndPVs[0]][_scorePositions["IRTkurt"]] = est.EAPKurtosis;
             for (int i = 0; i < _nPvs; i++)
             {
-                _scores[rowcnNodesNnPVs[0]][_scorePositions["PV" + i]] = est.PlausibleValue;
+                _scores[rowAndPVs[0]][_scorePositions["PV" + i]] = est.PlausibleValue;
             }
         }
-        private void Scorer2(int[] rowcnNodesNnPVs, double mean, double stError, double[] nodes)
+        private void Scorer2(int[] rowAndPVs, double mean, double stError, double[] nodes)
         {
-            if (rowcnNodesNnPVs[0] >= _scoredmatrix.Count())
+            if (rowAndPVs[0] >= _scoredmatrix.Count())
             {
                 return;
             }
-            var rowresponses = _scoredmatrix[rowcnNodesNnPVs[0]];
-            var rrs = _responseQuadratures[rowcnNodesNnPVs[0]] ?? new ResponseQuadrature()
+            var rowresponses = _scoredmatrix[rowAndPVs[0]];
+            var rrs = _responseQuadratures[rowAndPVs[0]] ?? new ResponseQuadrature()
             {
                 ItemNodeLikelihoods = new double[_itemNames.Count][],
-                RespondentId = rowcnNodesNnPVs[0],
+                RespondentId = rowAndPVs[0],
                 TotalLikelihood = new double[nodes.Count()]
             };
             if (rrs.ItemNodeLikelihoods.Length < _itemNames.Count)
@@ -556,16 +556,16 @@ namespace Calculator
             ScoreEstimator est = new ScoreEstimator(_a, _b, _c, rowresponses, _itemNames.ToArray(), rrs,
                 _calibratedItems, nodes, _lower, _upper);
             est.Conditioner(mean, stError, 0, 0, 1);
-            _scores[rowcnNodesNnPVs[0]][_scorePositions["IRTscore"]] = est.MLEstimate;
-            _scores[rowcnNodesNnPVs[0]][_scorePositions["IRTerror"]] = est.EAPError;
-            _scores[rowcnNodesNnPVs[0]][_scorePositions["IRTskew"]] = est.EAPSkewness;
-            _scores[rowcnNodesNnPVs[0]][_scorePositions["IRTkurt"]] = est.EAPKurtosis;
+            _scores[rowAndPVs[0]][_scorePositions["IRTscore"]] = est.MLEstimate;
+            _scores[rowAndPVs[0]][_scorePositions["IRTerror"]] = est.EAPError;
+            _scores[rowAndPVs[0]][_scorePositions["IRTskew"]] = est.EAPSkewness;
+            _scores[rowAndPVs[0]][_scorePositions["IRTkurt"]] = est.EAPKurtosis;
             for (int i = 0; i < _nPvs; i++)
             {
-                _scores[rowcnNodesNnPVs[0]][_scorePositions["PV" + i]] = est.PlausibleValue;
+                _scores[rowAndPVs[0]][_scorePositions["PV" + i]] = est.PlausibleValue;
             }
         }
-        private void CalculateIRTScores(int nNodes, int nPVs, double[][] corollary, double[] beta, double stError, bool final = false)
+        private void CalculateIRTScores(int nNodes, int nPVs, double[][] predictors, double[] beta, double stError, bool final = false)
         {
             _nodes = new double[nNodes];
             var sortedB = _b.OrderBy(value => value);
@@ -585,7 +585,7 @@ namespace Calculator
             _scoredResponses?.AcceptChanges();
             DotNetMatrix.GeneralMatrix bs = new DotNetMatrix.GeneralMatrix(beta, beta.Count());
             SmartThreadPool smartThreadPool = new SmartThreadPool(100000, Environment.ProcessorCount * 2);
-            var mean = new GeneralMatrix(corollary).Multiply(bs).Transpose().Array[0];
+            var mean = new GeneralMatrix(predictors).Multiply(bs).Transpose().Array[0];
             for (int rowc = 0; rowc < _scoredmatrix.Count(); rowc++)
             {
                 smartThreadPool.QueueWorkItem(Scorer2, new int[] { rowc, nPVs }, mean[rowc], stError, _nodes);
@@ -799,17 +799,17 @@ namespace Calculator
                 parameterRow.AcceptChanges();
                 itemc++;
             }
-            var lastkey = "";
+            var lastPrefix = "";
             foreach (var parameterrow in _itemparameters.Select("Convert(Key,'System.String')<>'' AND OK=True ").OrderBy(p => p.Field<string>("Name")))
             {
                 var name = parameterrow.Field<string>("Name");
-                var things = name.Split('@');
-                var thing = things[0];
-                if (!name.Contains("@") || (CalibrationItemExceptions.Contains(name) || (thing == lastkey) ||
+                var parts = name.Split('@');
+                var prefix = parts[0];
+                if (!name.Contains("@") || (CalibrationItemExceptions.Contains(name) || (prefix == lastPrefix) ||
                     parameterrow.IsNull("a") || parameterrow.IsNull("b") || parameterrow.IsNull("c"))
                     || !(_itemNames.Contains(parameterrow.Field<string>("Name").Trim())))
                     continue;
-                var rows = _itemparameters.Select("Convert(Key,'System.String')<>'' AND OK=True AND Name LIKE '" + thing + "@%'").OrderBy(p => p.Field<string>("Name"));
+                var rows = _itemparameters.Select("Convert(Key,'System.String')<>'' AND OK=True AND Name LIKE '" + prefix + "@%'").OrderBy(p => p.Field<string>("Name"));
                 var irps = new List<ItemResponseProbability>();
                 foreach (var dataRow in rows)
                 {
@@ -825,7 +825,7 @@ namespace Calculator
                 var averagec = irps.Select(p => p.C).Average();
                 parameterrow.SetField("a", averagea);
                 parameterrow.SetField("c", averagec);
-                lastkey = thing;
+                lastPrefix = prefix;
             }
 
             _itemparameters.AcceptChanges();
@@ -1006,17 +1006,17 @@ namespace Calculator
                 parameterRow.AcceptChanges();
                 itemc++;
             }
-            var lastkey = "";
+            var lastPrefix = "";
             foreach (var parameterrow in _itemparameters.Select("Convert(Key,'System.String')<>'' AND OK=True ").OrderBy(p => p.Field<string>("Name")))
             {
                 var name = parameterrow.Field<string>("Name");
-                var things = name.Split('@');
-                var thing = things[0];
-                if (!name.Contains("@") || (CalibrationItemExceptions.Contains(name) || (thing == lastkey) ||
+                var parts = name.Split('@');
+                var prefix = parts[0];
+                if (!name.Contains("@") || (CalibrationItemExceptions.Contains(name) || (prefix == lastPrefix) ||
                     parameterrow.IsNull("a") || parameterrow.IsNull("b") || parameterrow.IsNull("c"))
                     || !(_itemNames.Contains(parameterrow.Field<string>("Name").Trim())))
                     continue;
-                var rows = _itemparameters.Select("Convert(Key,'System.String')<>'' AND OK=True AND Name LIKE '" + thing + "@%'").OrderBy(p => p.Field<string>("Name"));
+                var rows = _itemparameters.Select("Convert(Key,'System.String')<>'' AND OK=True AND Name LIKE '" + prefix + "@%'").OrderBy(p => p.Field<string>("Name"));
                 var irps = new List<ItemResponseProbability>();
                 foreach (var dataRow in rows)
                 {
@@ -1032,7 +1032,7 @@ namespace Calculator
                 var averagec = irps.Select(p => p.C).Average();
                 parameterrow.SetField("a", averagea);
                 parameterrow.SetField("c", averagec);
-                lastkey = thing;
+                lastPrefix = prefix;
             }
             _itemparameters.AcceptChanges();
             _itemparameters.Columns["O"].ReadOnly = false;
@@ -1386,8 +1386,8 @@ namespace Calculator
             DataColumn column = _scoredResponses.Columns.Add("XWeight", System.Type.GetType("System.Double"));
             column.DefaultValue = 1;
             column.SetOrdinal(0);
-            DataColumn LOLcolumn = _scoredResponses.Columns.Add(_idVar, System.Type.GetType("System.String"));
-            LOLcolumn.SetOrdinal(0);
+            DataColumn idColumn = _scoredResponses.Columns.Add(_idVar, System.Type.GetType("System.String"));
+            idColumn.SetOrdinal(0);
             for (int i = 0; i < _itemNames.Count; i++)
             {
                 _scoredResponses.Columns.Add(_itemNames[i], System.Type.GetType("System.Double"));

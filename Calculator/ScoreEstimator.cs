@@ -46,7 +46,7 @@ namespace Calculator
                     }
                 }
             }
-            List<string> stableList = new List<string>();
+            List<string> scoredStems = new List<string>();
             for (int item = 0; item < nItems; item++)
             {
                 if (stableItems[item] == false)
@@ -60,10 +60,10 @@ namespace Calculator
                     {
                         if (nam.Contains("@"))
                         {
-                            if (!stableList.Contains(strippedname))
+                            if (!scoredStems.Contains(strippedname))
                             {
                                 List<int> itemnumbers = new List<int>();
-                                List<ItemResponseProbability> its = new List<ItemResponseProbability>();
+                                List<ItemResponseProbability> categories = new List<ItemResponseProbability>();
                                 for (int l = 0; l < names.Count(); l++)
                                 {
                                     if (names[l].StartsWith(strippedname + "@"))
@@ -81,51 +81,51 @@ namespace Calculator
 
                                     if (!double.IsNaN(At) && !double.IsNaN(Bt) && !double.IsNaN(Ct) && At > 0)
                                     {
-                                        its.Add(new ItemResponseProbability { A = At, B = Bt, C = Ct, Name = names[index], Position = index, Pr = 0, Score = score, Theta = (inputNodes[nNodes / 2]) });
+                                        categories.Add(new ItemResponseProbability { A = At, B = Bt, C = Ct, Name = names[index], Position = index, Pr = 0, Score = score, Theta = (inputNodes[nNodes / 2]) });
                                     }
                                 }
 
                                 double categoryscore = 0;
 
-                                foreach (ItemResponseProbability its1 in its)
+                                foreach (ItemResponseProbability category in categories)
                                 {
-                                    its1.ScoredResponse = responses[its1.Position];
+                                    category.ScoredResponse = responses[category.Position];
                                 }
 
-                                if (its.Any(p => p.ScoredResponse > 0))
+                                if (categories.Any(p => p.ScoredResponse > 0))
                                 {
-                                    categoryscore = its.Where(p => p.ScoredResponse > 0).Select(p => p.Score).Max();
+                                    categoryscore = categories.Where(p => p.ScoredResponse > 0).Select(p => p.Score).Max();
                                 }
                                 else
                                 {
-                                    its.Add
+                                    categories.Add
                                         (
                                             new ItemResponseProbability
                                             {
                                                 Pr = 1,
                                                 Score = 0,
-                                                Position = its.OrderBy(p => p.Score).First().Position
+                                                Position = categories.OrderBy(p => p.Score).First().Position
                                             }
                                         );
                                 }
 
-                                ItemResponseProbability castithem = its.FirstOrDefault(p => Math.Abs(p.Score - categoryscore) < double.Epsilon);
+                                ItemResponseProbability scoredCategory = categories.FirstOrDefault(p => Math.Abs(p.Score - categoryscore) < double.Epsilon);
 
-                                if (castithem != null)
+                                if (scoredCategory != null)
                                 {
-                                    Itemnodelikelihoods[castithem.Position] = new double[nNodes];
+                                    Itemnodelikelihoods[scoredCategory.Position] = new double[nNodes];
                                     for (int g = 0; g < nNodes; g++)
                                     {
-                                        castithem.Pr = castithem.Score > 0 ? castithem.C + (1 - castithem.C) / (1 + Math.Exp(-1.7 * castithem.A * (inputNodes[g] - castithem.B))) : 1;
+                                        scoredCategory.Pr = scoredCategory.Score > 0 ? scoredCategory.C + (1 - scoredCategory.C) / (1 + Math.Exp(-1.7 * scoredCategory.A * (inputNodes[g] - scoredCategory.B))) : 1;
 
-                                        ItemResponseProbability nextHighestItem = its.OrderBy(p => p.Score).FirstOrDefault(p => p.Score > castithem.Score);
+                                        ItemResponseProbability nextHighestItem = categories.OrderBy(p => p.Score).FirstOrDefault(p => p.Score > scoredCategory.Score);
                                         if (nextHighestItem != null)
                                         {
                                             nextHighestItem.Pr = nextHighestItem.C + (1 - nextHighestItem.C) / (1 + Math.Exp(-1.7 * nextHighestItem.A * (inputNodes[g] - nextHighestItem.B)));
                                         }
-                                        Itemnodelikelihoods[castithem.Position][g] = nextHighestItem != null && (castithem.Pr > nextHighestItem.Pr) ? castithem.Pr - nextHighestItem.Pr : castithem.Pr;
+                                        Itemnodelikelihoods[scoredCategory.Position][g] = nextHighestItem != null && (scoredCategory.Pr > nextHighestItem.Pr) ? scoredCategory.Pr - nextHighestItem.Pr : scoredCategory.Pr;
 
-                                        if (!stableList.Contains(strippedname)) { stableList.Add(strippedname); }
+                                        if (!scoredStems.Contains(strippedname)) { scoredStems.Add(strippedname); }
                                     }
                                 }
                             }

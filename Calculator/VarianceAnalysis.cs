@@ -43,7 +43,6 @@ namespace Calculator
 
             nrows = list.Length;
             ncolumns = list[0].Length;
-            missingvalues = missingvalues;
             CreateCovarianceMatrix();
             for (int i = 0; i < covariancematrix.Count(); i++)
             {

@@ -139,11 +139,11 @@ namespace PelreNo {
                 // Get country names over textboxes 
                 string refC = textBox8.Text;
                 string focC = textBox7.Text;
-                string conf = comboBox7.Text;
+                string variable = comboBox7.Text;
 
-                if (refC != String.Empty && focC != String.Empty && conf != String.Empty
+                if (refC != String.Empty && focC != String.Empty && variable != String.Empty
                     && rIndex >= 0 && ds.Tables[Resources.Labels.Items1].Select("OK=True AND Name='" + (name ?? String.Empty).Replace("'", "''") + "'").Count() != 0)
-                    DifAnalysisPlot(refC, focC, conf, name);
+                    DifAnalysisPlot(refC, focC, variable, name);
             }
             catch (Exception ex) {
                 MessageBox.Show(ex.Message);
@@ -170,10 +170,10 @@ namespace PelreNo {
 
         //If items selected for plotting add category and level with emptie values
         private static void AddLevelContent(object sender) {
-            var _theGrid = (DataGridView)sender;
-            var view = (DataView)_theGrid.DataSource;
+            var grid = (DataGridView)sender;
+            var view = (DataView)grid.DataSource;
 
-            for (int i = 0; i < _theGrid.RowCount; i++) {
+            for (int i = 0; i < grid.RowCount; i++) {
                 DataRow row = view.Table.Rows[i];
                 if (row["Key"].ToString() != string.Empty) {
                     if (row["Level"].ToString() == string.Empty)
@@ -186,7 +186,7 @@ namespace PelreNo {
                     row.SetField("Content", (string)null);
                 }
             }
-            _theGrid.Refresh();
+            grid.Refresh();
         }
 
         public void AddReviewGrid(DataTable datat, int type) {
@@ -274,35 +274,30 @@ namespace PelreNo {
                         break;
                     case 9:
                         statement = "";
-                        var impws = new DataInterop.Import.Import();
                         columns = DataInterop.Import.DataTables.GetColumnsToArray(datat);
                         dstType = 0;
                         dg = dataGrid18;
                         break;
                     case 10:
                         statement = "";
-                        var impws1 = new DataInterop.Import.Import();
                         columns = DataInterop.Import.DataTables.GetColumnsToArray(datat);
                         dstType = 1;
                         dg = dataGrid7;
                         break;
                     case 11:
                         statement = "";
-                        var impws2 = new DataInterop.Import.Import();
                         columns = DataInterop.Import.DataTables.GetColumnsToArray(datat);
                         dstType = 2;
                         dg = dataGrid5;
                         break;
                     case 12:
                         statement = "";
-                        var impws3 = new DataInterop.Import.Import();
                         columns = DataInterop.Import.DataTables.GetColumnsToArray(datat);
                         dstType = 0;
                         dg = dataGrid9;
                         break;
                     case 13:
                         statement = "";
-                        var impws4 = new DataInterop.Import.Import();
                         columns = DataInterop.Import.DataTables.GetColumnsToArray(datat);
                         dstType = 1;
                         none = new[] {"Threshold"};
@@ -310,14 +305,12 @@ namespace PelreNo {
                         break;
                     case 14:
                         statement = "";
-                        var impws5 = new DataInterop.Import.Import();
                         columns = DataInterop.Import.DataTables.GetColumnsToArray(datat);
                         dstType = 1;
                         dg = dataGrid17;
                         break;
                     case 15:
                         statement = "";
-                        var impws6 = new DataInterop.Import.Import();
                         columns = DataInterop.Import.DataTables.GetColumnsToArray(datat);
                         dstType = 0;
                         dg = dataGrid2;
@@ -325,21 +318,18 @@ namespace PelreNo {
                     case 16:
                         statement = "";
                         none = new[] {"Use"};
-                        var impws7 = new DataInterop.Import.Import();
                         columns = DataInterop.Import.DataTables.GetColumnsToArray(datat);
                         dstType = 2;
                         dg = dataGrid19;
                         break;
                     case 17:
                         statement = "";
-                        var impws8 = new DataInterop.Import.Import();
                         columns = DataInterop.Import.DataTables.GetColumnsToArray(datat);
                         dstType = 2;
                         dg = dataGrid20;
                         break;
                     default:
                         statement = "";
-                        var impws9 = new DataInterop.Import.Import();
                         columns = DataInterop.Import.DataTables.GetColumnsToArray(datat);
                         dstType = 2;
                         dg = dataGrid20;

@@ -61,11 +61,11 @@ namespace PelreNo
 
                 ContextMenuStrip menu = new ContextMenuStrip();
               
-                ToolStripMenuItem pasteValues2 = new ToolStripMenuItem("&Copy2");
-                menu.Items.Add(pasteValues2);
-                pasteValues2.ShortcutKeys = (Keys.Control | Keys.C);
-                pasteValues2.Size = new Size(164, 24);
-                pasteValues2.Click += CopyCtrlCToolStripMenuItemClickText;
+                ToolStripMenuItem copyItem = new ToolStripMenuItem("&Copy2");
+                menu.Items.Add(copyItem);
+                copyItem.ShortcutKeys = (Keys.Control | Keys.C);
+                copyItem.Size = new Size(164, 24);
+                copyItem.Click += CopyCtrlCToolStripMenuItemClickText;
 
                 System.Windows.Forms.RichTextBox[] textBoxes = GetAll(this, typeof(System.Windows.Forms.RichTextBox));
 
@@ -166,11 +166,11 @@ namespace PelreNo
                     ds.Tables.Add(stats.Copy());
                     ds.AcceptChanges();
 
-                    var values3 = new DataTable("DifValues") { TableName = "DifValues" };
-                    values3.Columns.Add("PossibleValues", typeof(int));
-                    values3.Columns.Add("[%]", typeof(int));
-                    values3.Rows.Add(values3.NewRow()); values3.AcceptChanges();
-                    AddReviewGrid(values3, 12);
+                    var difValues = new DataTable("DifValues") { TableName = "DifValues" };
+                    difValues.Columns.Add("PossibleValues", typeof(int));
+                    difValues.Columns.Add("[%]", typeof(int));
+                    difValues.Rows.Add(difValues.NewRow()); difValues.AcceptChanges();
+                    AddReviewGrid(difValues, 12);
                     
                     EnterKey();
                 }
@@ -238,13 +238,13 @@ namespace PelreNo
         
                 if (ProcessDescr != Resources.Labels.radioButton5Text && ProcessDescr != Resources.Labels.radioButton6Text)
                 {
-                    var postest = new DataTable("Responses") { TableName = "Responses" };
+                    var responses = new DataTable("Responses") { TableName = "Responses" };
 
-                    postest.Columns.Add("Variable");
+                    responses.Columns.Add("Variable");
                 
-                    postest.Rows.Add(postest.NewRow()); postest.AcceptChanges();
+                    responses.Rows.Add(responses.NewRow()); responses.AcceptChanges();
                
-                    ds.Tables.Add(postest.Copy()); ds.AcceptChanges();
+                    ds.Tables.Add(responses.Copy()); ds.AcceptChanges();
                    }
 
             }
@@ -377,7 +377,7 @@ namespace PelreNo
                 dGrid.TabStop = true;
 
                 dGrid.Font = new Font("Microsoft Sans Serif", 7F, FontStyle.Regular,
-                    GraphicsUnit.Point, ((byte)(0)));
+                    GraphicsUnit.Point, 0);
 
                 if ((datatbl.TableName == Resources.Labels.Items1 || datatbl.TableName == Resources.Labels.Items2)
                     && dGrid.Name != dataGrid4.Name)
@@ -446,7 +446,7 @@ namespace PelreNo
                 }
 
 
-                dGrid.Font = new Font("Microsoft Sans Serif", 7.85F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+                dGrid.Font = new Font("Microsoft Sans Serif", 7.85F, FontStyle.Regular, GraphicsUnit.Point, 0);
 
                 int nColumns = columns.Length;
 
@@ -498,7 +498,7 @@ namespace PelreNo
                     if (datatbl.Columns.Contains(trafficvariable))
                     {
                         DataColumn datacol = datatbl.Columns[trafficvariable];
-                        dGrid.CellFormatting += DataGridView1CellFormatting;
+                        dGrid.CellFormatting += TrafficLightCellFormatting;
                         column = new DataGridViewImageColumn
                         {
                             Name = datacol.ColumnName,
@@ -700,7 +700,7 @@ namespace PelreNo
             }
         }
 
-        private void DataGridView1CellFormatting(object sender,
+        private void TrafficLightCellFormatting(object sender,
             System.Windows.Forms.DataGridViewCellFormattingEventArgs e)
         {
             var view = (DataGridView)sender;
@@ -710,14 +710,14 @@ namespace PelreNo
                 || view.Columns[e.ColumnIndex].Name.Equals("F")
                 || view.Columns[e.ColumnIndex].Name.Equals("L"))
             {
-                string cellVAlue = Convert.ToString(e.Value);
+                string cellValue = Convert.ToString(e.Value);
 
-                if (cellVAlue == "") { e.Value = null; return; }
+                if (cellValue == "") { e.Value = null; return; }
 
                 DataGridViewCell cell = view[e.ColumnIndex, e.RowIndex];
-                cell.ToolTipText = cellVAlue;
+                cell.ToolTipText = cellValue;
 
-                switch (cellVAlue)
+                switch (cellValue)
                 {
                     case "2":
                         e.Value = _warningImage;
@@ -752,16 +752,16 @@ namespace PelreNo
             try
             {
                 DataRow row = ((DataView)dataGrid6.DataSource).ToTable().Rows[rowIndex];
-                string key = Convert.ToString(row["Name"]);
+                string name = Convert.ToString(row["Name"]);
                 var a = Convert.ToDouble(row["a"]);
                 var b = Convert.ToDouble(row["b"]);
                 bool use = Convert.ToBoolean(row["Use"]);
 
                 if (use && !double.IsNaN(a) && (a != -1 || b != -999))
                 {
-                    AnalyzeSingleItem(key);
+                    AnalyzeSingleItem(name);
 
-                    PlotSingleItem(key, false);
+                    PlotSingleItem(name, false);
                 }
                 else
                 {
@@ -790,12 +790,12 @@ namespace PelreNo
             int rowIndex = e.RowIndex;
             DataRow row = ((DataView)dataGrid14.DataSource).ToTable().Rows[rowIndex];
 
-            string key = Convert.ToString(row["Name"]);
+            string name = Convert.ToString(row["Name"]);
             bool use = Convert.ToBoolean(row["Use"]);
 
             if (use)
             {
-                PlotLinkedItem(key);
+                PlotLinkedItem(name);
             }
         }
         #endregion

@@ -147,7 +147,7 @@ namespace WebAuthentication
                     int NCount = 0;
                     foreach (string file in value)
                     {
-                        rKey.SetValue("file" + NCount.ToString(), (String)file);
+                        rKey.SetValue("file" + NCount.ToString(), file);
                         NCount++;
                     }
                     rKey.Close();

@@ -27,8 +27,7 @@ namespace DataInterop.Import
         public static DataTable GetColumnsToDataTable(DataTable dt)
         {
             var columns = GetFileColumns(dt);
-            var headerTable = new DataTable("Variables");
-            headerTable = StringArrayToDataTable(columns.ToArray());
+            var headerTable = StringArrayToDataTable(columns.ToArray());
             headerTable.TableName = "Variables";
             if (columns.Count > 0)
             {
@@ -41,8 +40,7 @@ namespace DataInterop.Import
         public static string[] GetColumnsToArray(DataTable dt)
         {
             List<string> columns = GetFileColumns(dt);
-            string[] strArr = columns.ToArray();
-            return strArr;
+            return columns.ToArray();
         }
 
         public static DataTable ArrayListToDataTable(ArrayList alist)
@@ -57,20 +55,20 @@ namespace DataInterop.Import
             
             dt.TableName = alist[0].GetType().Name;
 
-            var piT = Array.FindAll(alist[0].GetType().GetProperties(), p => p.GetIndexParameters().Length == 0);
-            for(int i=0; i<piT.Length; i++)
+            var properties = Array.FindAll(alist[0].GetType().GetProperties(), p => p.GetIndexParameters().Length == 0);
+            for(int i=0; i<properties.Length; i++)
             {
-                dt.Columns.Add(piT[i].Name, piT[i].PropertyType);
+                dt.Columns.Add(properties[i].Name, properties[i].PropertyType);
             }
             
             for (int j=0; j<alist.Count; j++)
             {
                 dr = dt.NewRow();
-                for (int i=0; i<piT.Length; i++)
+                for (int i=0; i<properties.Length; i++)
                 {
                     object o = alist[j];
                     // ReSharper disable once PossibleNullReferenceException
-                    object value = piT[i].GetValue(o, null);
+                    object value = properties[i].GetValue(o, null);
                     if (value != null)
                     {
                         dr[i] = value.ToString();

@@ -374,7 +374,7 @@ namespace DataInterop.Import
 
         public static DataTable GetDataFromWorkSheet(string filename, string workSheetName)
         {
-            string strCon = string.Format("SELECT * FROM [{0}]", workSheetName == null ? null : workSheetName.Replace("]", string.Empty));
+            string query = string.Format("SELECT * FROM [{0}]", workSheetName == null ? null : workSheetName.Replace("]", string.Empty));
             OleDbConnection myConnection = new OleDbConnection();
             OleDbCommand myCommand = null;
          OleDbDataAdapter myAdapter = null;
@@ -384,7 +384,7 @@ namespace DataInterop.Import
 
                 myConnection = new OleDbConnection(Connectionstring);
 
-                myCommand = new OleDbCommand(strCon, myConnection);
+                myCommand = new OleDbCommand(query, myConnection);
                 myCommand.CommandType = CommandType.Text;
                 myAdapter = new OleDbDataAdapter(myCommand);
                 DataTable dtExcelDataTable = new DataTable(); //Creating a datatable

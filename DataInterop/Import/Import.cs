@@ -7,7 +7,6 @@ namespace DataInterop.Import
 
         public static void ImportData(string filename, DataSet ds, string @extension, string sheetname)
         {
-            Import im = new Import();
             DataTable dtInput = new DataTable();
 
             switch (@extension)

@@ -25,7 +25,7 @@ namespace PelreNo.Analysis
             if (!scored.Columns.Contains(name))
                 scored.Columns.Add(name, typeof(double));
             for (int i = 0; i < irt.Length; i++)
-                scored.Rows[i][name] = double.IsNaN(irt[i]) ? (object)DBNull.Value : mean + sd * (irt[i] - center) / spread;
+                scored.Rows[i][name] = double.IsNaN(irt[i]) ? DBNull.Value : mean + sd * (irt[i] - center) / spread;
         }
 
         private static double[] Values(DataTable table, string column)

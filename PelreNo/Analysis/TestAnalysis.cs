@@ -89,7 +89,7 @@ namespace PelreNo.Analysis
 
         private static void AddStatistic(DataTable stats, string name, double value)
         {
-            stats.Rows.Add(name, double.IsNaN(value) || double.IsInfinity(value) ? (object)DBNull.Value : Math.Round((decimal)value, 4));
+            stats.Rows.Add(name, double.IsNaN(value) || double.IsInfinity(value) ? DBNull.Value : Math.Round((decimal)value, 4));
         }
 
         /// <summary>

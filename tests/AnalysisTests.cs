@@ -127,8 +127,13 @@ namespace Tests
         [Fact]
         public void DifMarksTheItemThatFavoursOneGroup()
         {
-            using (Form3 form = Wizard.Analyzed(Labels.radioButton2Text, _wizard.WriteResponses(2000, 1.0)))
+            using (Form3 form = Wizard.Open(Labels.radioButton2Text))
             {
+                form.LoadResponses(_wizard.WriteResponses(2000, 1.0), "");
+                Wizard.KeyAllItems(form);
+                Wizard.Member<ComboBox>(form, "comboBoxId").SelectedItem = "ID";
+                Wizard.Call(form, "BtnAnalyzeClick", form, EventArgs.Empty);
+                Assert.True(form.ds.Tables["Scored"].Columns.Contains("ID"));
                 Wizard.ShowPage(form, Labels.b6DIFText);
                 var variable = Wizard.Member<ComboBox>(form, "comboBox7");
                 variable.SelectedItem = "Group";

@@ -61,7 +61,7 @@ namespace PelreNo.Analysis
             foreach (DataRow item in items1.Rows)
             {
                 string name = Convert.ToString(item["Name"]);
-                if (!scored.Columns.Contains(name) || !responses.Columns.Contains(name)) continue;
+                if (Convert.ToString(item["Key"]).Trim() == "" || !scored.Columns.Contains(name) || !responses.Columns.Contains(name)) continue;
                 var focalMeans = ByStratum(responses, scored, variable, focal, name).Rows.Cast<DataRow>()
                     .ToDictionary(r => r.Field<int>("Stratum"));
                 var referenceMeans = ByStratum(responses, scored, variable, reference, name).Rows.Cast<DataRow>()
